@@ -1,0 +1,121 @@
+using System;
+using System.Linq;
+
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using XNALibrary;
+
+namespace Book_of_Biblets
+{
+    /// <summary>
+    /// Trivia round backed by Games//Tower.txt, with the best score kept in
+    /// GameManager.data.trivia4.
+    /// </summary>
+    public class TriviaScreen4 : TriviaScreenBase
+    {
+        public TriviaScreen4()
+        {
+            currentScreenState = ScreenState.Offscreen;
+        }
+
+        public override void SwappedHandler()
+        {
+            base.SwappedHandler();
+            best = GameManager.data.trivia4;
+        }
+
+        public override void HandleInput()
+        {
+            if (currentScreenState != ScreenState.Active)
+                return;
+
+            if (GameManager.input.KeyPressed(Keys.Escape) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.Start))
+                GameManager.screens.SwapScreen(this.myName, "Pause2");
+
+            base.HandleInput();
+        }
+
+        /// <summary>
+        /// Same five-line record format as the other trivia rounds: question, three answers, verse;
+        /// the literal text \n becomes a line break.
+        /// </summary>
+        protected override void CreateQuestions()
+        {
+            using (System.IO.StreamReader sr = new System.IO.StreamReader(@"Games//Tower.txt"))
+            {
+                string q = sr.ReadLine();
+                q = q.Replace("\\n", "\n");
+                string c = sr.ReadLine();
+                string i2 = sr.ReadLine();
+                string i3 = sr.ReadLine();
+                string verse = sr.ReadLine();
+                // corr carries over between records when a record has no CORRECT marker, and an
+                // empty file throws on the first Replace.
+                int corr = 0;
+                while (q != null)
+                {
+                    if (c.Contains("CORRECT"))
+                    {
+                        corr = 1;
+                        c = c.Replace("CORRECT", "");
+                    }
+                    if (i2.Contains("CORRECT"))
+                    {
+                        corr = 2;
+                        i2 = i2.Replace("CORRECT", "");
+                    }
+                    if (i3.Contains("CORRECT"))
+                    {
+                        corr = 3;
+                        i3 = i3.Replace("CORRECT", "");
+                    }
+                    Question nq = new Question(q, c, i2, i3, verse, corr);
+                    // Only the first ten questions are kept.
+                    if (trivia.Count < 10)
+                        trivia.Add(nq);
+                    q = sr.ReadLine();
+                    if (q != null)
+                    {
+                        q = q.Replace("\\n", "\n");
+                        c = sr.ReadLine();
+                        i2 = sr.ReadLine();
+                        i3 = sr.ReadLine();
+                        verse = sr.ReadLine();
+                    }
+                }
+            }
+        }
+
+        public override void MoveOn()
+        {
+            GameManager.screens.SwapScreen(this.myName, "Stars2", score, best, 1, 5, 8);
+        }
+
+        public override void CheckWin()
+        {
+            if (gameWon)
+                return;
+
+            // Finishes once the last question is answered and no delay is pending; gameWon makes
+            // this run only once.
+            if (currQuestion >= trivia.Count - 1 && waiting == false)
+            {
+                gameWon = true;
+
+                if (score > best)
+                {
+                    GameManager.data.trivia4 = score;
+                    best = score;
+                }
+
+                // Saves only with a storage device and a signed-in player, because the save file
+                // is keyed by gamertag.
+                if (GameManager.devices.HasSelectedStorageDevice() && GameManager.player.IsSignedIn(GameManager.player.Index))
+                    GameManager.devices.SaveGame(GameManager.data, "BOBCreation", GameManager.player.Gamertag(GameManager.player.Index));
+
+                (GameManager.game as BOBGame).ChangeControls(new SlideInControl(SlideInControl.ButtonType.a, "Continue",
+                    new Vector2(0, 570), new Vector2(270, 570)));
+            }
+        }
+    }
+}

@@ -1,0 +1,165 @@
+namespace XNALibrary
+{
+    using System.Collections.Generic;
+    using Microsoft.Xna.Framework;
+    using Microsoft.Xna.Framework.Content;
+    using Microsoft.Xna.Framework.Graphics;
+    /// <summary>
+    /// Keeps named models and named skinned animations, and draws the current model posed by the
+    /// current animation.
+    /// </summary>
+    public class XNAModel
+    {
+        public Vector3 Position { get { return position; } set { position = value; } }
+        public Vector3 Scale { get { return scale; } set { scale = value; } }
+
+        private Model currModel;
+
+        private ModelAnimation currAnim;
+        public ModelAnimation CurrentAnimation { get { return currAnim; } }
+
+        private Vector3 position = Vector3.Zero;
+        private Vector3 scale = Vector3.One;
+
+        /// <summary>
+        /// Names are keys, so adding a model or animation under an existing name throws
+        /// ArgumentException.
+        /// </summary>
+        private Dictionary<string, Model> models = new Dictionary<string, Model>();
+        private Dictionary<string, ModelAnimation> animations = new Dictionary<string, ModelAnimation>();
+
+        public XNAModel()
+        {
+        }
+
+        public void AddModel(string modelName, ContentManager content)
+        {
+            AddModel(modelName, modelName, content);
+        }
+
+
+        /// <summary>
+        /// Each added model becomes current, so the last one added is drawn until SwapModel.
+        /// </summary>
+        public void AddModel(string modelName, string fileName, ContentManager content)
+        {
+            Model tmp = content.Load<Model>(fileName);
+            models.Add(modelName, tmp);
+
+            currModel = tmp;
+        }
+
+        public void AddModelAnimation(string animName, ContentManager content)
+        {
+            AddModelAnimation(animName, animName, content, 1);
+        }
+
+        public void AddModelAnimation(string animName, ContentManager content, float speed)
+        {
+            AddModelAnimation(animName, animName, content, speed);
+        }
+
+        /// <summary>
+        /// The loaded model's Tag must be a ModelAnimation; otherwise the cast gives null and
+        /// Initialize throws.
+        /// </summary>
+        public void AddModelAnimation(string animName, string fileName, ContentManager content, float speed)
+        {
+            Model tmp = content.Load<Model>(fileName);
+            ModelAnimation tmpAnim = tmp.Tag as ModelAnimation;
+            tmpAnim.Initialize(0.0f);
+            tmpAnim.Speed = speed;
+            animations.Add(animName, tmpAnim);
+
+            // The newest animation becomes current, like AddModel does for models.
+            currAnim = tmpAnim;
+        }
+
+        /// <summary>
+        /// Unknown names throw KeyNotFoundException here and in Play and Rewind.
+        /// </summary>
+        public void SwapModel(string modelName) { currModel = models[modelName]; }
+
+        public void Play(string animName) { currAnim = animations[animName]; animations[animName].Play(); }
+        public void Play(string animName, int loopCount, bool loopBack) { currAnim = animations[animName]; animations[animName].Play(loopCount, loopBack); }
+
+        public void Rewind(string animName) { currAnim = animations[animName]; animations[animName].Rewind(); }
+        public void Rewind(string animName, int loopCount, bool loopBack) { currAnim = animations[animName]; animations[animName].Rewind(loopCount, loopBack); }
+
+
+        public void Update(GameTime gameTime)
+        {
+            // Only the current animation advances; others keep the pose they stopped at.
+            if (currAnim != null) currAnim.Update(gameTime.ElapsedGameTime, Matrix.Identity);
+        }
+
+        public void Draw(Camera3D cam)
+        {
+            Draw(cam.Projection, cam.View);
+        }
+
+        public void Draw(Matrix projection, Matrix view)
+        {
+            // Nothing is drawn until an animation exists, even when a model has been added.
+            if (currAnim != null)
+            {
+                Matrix[] bones = currAnim.skinTransforms;
+
+                // Render the skinned mesh.
+                foreach (ModelMesh mesh in currModel.Meshes)
+                {
+                    // Every effect on the mesh must be a SkinnedEffect, or the foreach cast throws
+                    // InvalidCastException.
+                    foreach (SkinnedEffect effect in mesh.Effects)
+                    {
+                        effect.SetBoneTransforms(bones);
+                        effect.AmbientLightColor = new Vector3(1, 1, 1);
+                        effect.Projection = projection;
+                        effect.View = view;
+                        // Translation is applied before scale, so the offset is scaled too; e.g.
+                        // position (2,0,0) with scale 3 places the model at (6,0,0).
+                        effect.World = Matrix.CreateTranslation(position) * Matrix.CreateScale(scale);
+                    }
+
+                    mesh.Draw();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The effect must declare parameters named Bones, World, Projection and View.
+        /// </summary>
+        public void Draw(Matrix projection, Matrix view, Effect effect)
+        {
+            // connect all skinned mesh parts to this effect
+            if (currAnim != null)
+            {
+                Matrix[] bones = currAnim.skinTransforms;
+
+                // Render the skinned mesh.
+                foreach (ModelMesh mesh in currModel.Meshes)
+                {
+                    foreach (ModelMeshPart part in mesh.MeshParts)
+                    {
+                        effect.Parameters["Bones"].SetValue(bones);
+                        effect.Parameters["World"].SetValue(Matrix.CreateTranslation(position) * Matrix.CreateScale(scale));
+                        effect.Parameters["Projection"].SetValue(projection);
+                        effect.Parameters["View"].SetValue(view);
+                        // The assignment stays on the shared Model after this call, so later draws
+                        // and GrabTextureForEffect see this effect.
+                        part.Effect = effect;
+                    }
+
+                    mesh.Draw();
+                }
+            }
+        }
+
+        public Texture2D GrabTextureForEffect(ModelMeshPart meshPart)
+        {
+            // Expects the part's effect to be a SkinnedEffect; after Draw with a custom effect the
+            // cast gives null.
+            return (meshPart.Effect as SkinnedEffect).Texture;
+        }
+    }
+}
