@@ -123,7 +123,7 @@ namespace Book_of_Biblets
 
         public void HandleInput(GameTime gameTime)
         {
-            if (currentScreenState != ScreenState.Running) return;
+            if (currentScreenState != ScreenState.Active) return;
 
             if (GameManager.input.KeyPressed(Keys.Back) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.Start))
                 GameManager.screens.SwapScreen(myName, "TOOWInstruct");

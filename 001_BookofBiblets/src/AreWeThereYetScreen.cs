@@ -141,7 +141,7 @@ namespace Book_of_Biblets
             GameManager.audio.ListenerPosition = new Vector3(new Vector2(640, 360), 10);
 
             //screen element inits
-            currentScreenState = ScreenState.inactive;
+            currentScreenState = ScreenState.Hidden;
             pharoahBack.Scale = new Vector2(0.8f);
             map.Scale = new Vector2(0.8f);
 
@@ -541,7 +541,7 @@ namespace Book_of_Biblets
         public override void HandleInput()
         {
             //pause screen
-            if (currentScreenState != ScreenState.active)
+            if (currentScreenState != ScreenState.Active)
                 return;
             if (GameManager.input.KeyPressed(Keys.Back)
                     || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.Start))

@@ -38,8 +38,8 @@ namespace Book_of_Biblets
 
         public override void HandleInput()
         {
-            // Buttons are only read in the TRANSITIONING state.
-            if (currentScreenState != ScreenState.TRANSITIONING)
+            // Buttons are only read in the Active state.
+            if (currentScreenState != ScreenState.Active)
                 return;
             //If the player presses the Resume button, resume the game
             if(GameManager.input.KeyPressed(Keys.A) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A))

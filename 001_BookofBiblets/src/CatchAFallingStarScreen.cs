@@ -70,7 +70,7 @@ namespace Book_of_Biblets
             {
                 GameManager.audio.PlaySong("Creation Music");
                 best = GameManager.data.starsCaught;
-                dataPassed.Clear();
+                DataPassed.Clear();
             }
 
             base.SwappedHandler();

@@ -26,7 +26,7 @@ namespace Book_of_Biblets
 
         public override void Initialize()
         {
-            base.CurrentScreenState = ScreenState.Transitioning;
+            base.CurrentScreenState = ScreenState.TransitionOn;
             transitionOffTime = TimeSpan.FromSeconds(3);
 
             base.Initialize();

@@ -29,7 +29,7 @@ namespace Book_of_Biblets
 
         public CreditsScreen()
         {
-            currentScreenState = ScreenState.SWAPPING_ON;
+            currentScreenState = ScreenState.TransitionOn;
             transitionOnTime = TimeSpan.FromSeconds(0.333);
             transitionOffTime = TimeSpan.FromSeconds(0.333);
             credits.Position = new Vector2(777, 650);
@@ -69,9 +69,9 @@ namespace Book_of_Biblets
 
         public override void HandleInput()
         {
-            // Input is only read while this screen is in the TRANSITIONING state; other states
+            // Input is only read while this screen is in the Active state; other states
             // ignore B.
-            if (currentScreenState != ScreenState.TRANSITIONING)
+            if (currentScreenState != ScreenState.Active)
                 return;
 
             if (GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.B) || GameManager.input.KeyPressed(Keys.B))
@@ -91,7 +91,7 @@ namespace Book_of_Biblets
 
         public override void Update(GameTime gameTime)
         {
-            if (currentScreenState == ScreenState.TRANSITIONING)
+            if (currentScreenState == ScreenState.Active)
             {
                 FadeIn();
                 FadeOut();

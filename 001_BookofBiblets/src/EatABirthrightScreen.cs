@@ -70,7 +70,7 @@ namespace Book_of_Biblets
         public EatABirthrightScreen()
             : base()
         {
-            currentScreenState = ScreenState.Deactive;
+            currentScreenState = ScreenState.Hidden;
 
             Esau.Scale = new Vector2(.1f);
             Esau.SetBackPack("Misc//Hunters Pack");
@@ -273,7 +273,7 @@ namespace Book_of_Biblets
 
             (GameManager.game as BOBGame).HoldBack();
             if (!waitForResponse)
-               (GameManager.game as BOBGame).HoldBack(BOBGame.BackHoldType.None);
+               (GameManager.game as BOBGame).HoldBack(0);
 
             // A press only counts while paused on a caption. Pressing A during a fade does
             // nothing.

@@ -31,7 +31,7 @@ namespace Book_of_Biblets
         public Sprite others = new Sprite("Other Games//check out these games");
         public ExtrasScreen()
         {
-            currentScreenState = ScreenState.MakingActive;
+            currentScreenState = ScreenState.TransitionOn;
             transitionOnTime = TimeSpan.FromSeconds(0.333);
             transitionOffTime = TimeSpan.FromSeconds(0.333);
             selectedEntry = 0;

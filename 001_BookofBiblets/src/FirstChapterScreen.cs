@@ -39,7 +39,7 @@ namespace Book_of_Biblets
         public FirstChapterScreen()
             : base()
         {
-             this.currentScreenState = ScreenState.Popup;
+             this.currentScreenState = ScreenState.Hidden;
 
             transitionOnTime = TimeSpan.FromSeconds(0.333);
             transitionOffTime = TimeSpan.FromSeconds(0.333);

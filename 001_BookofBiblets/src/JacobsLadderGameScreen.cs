@@ -218,7 +218,7 @@ namespace Book_of_Biblets
 
         public override void HandleInput()
         {
-            if (currentScreenState != ScreenState.Game)
+            if (currentScreenState != ScreenState.Active)
                 return;
             #region get sprite input goes here
             // Back opens the pause and instructions screen over this one.

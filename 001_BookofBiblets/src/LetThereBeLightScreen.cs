@@ -169,7 +169,7 @@ namespace Book_of_Biblets
         {
             // The screen starts in its transition-on state. Input is ignored until the state
             // becomes Active.
-            currentScreenState = ScreenState.TransitioningOn;
+            currentScreenState = ScreenState.TransitionOn;
 
             music = new EventStoryBoard();
 

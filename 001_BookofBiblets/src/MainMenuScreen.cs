@@ -34,7 +34,7 @@ namespace Book_of_Biblets
         public MainMenuScreen() :
             base()
         {
-            currentScreenState = ScreenState.Offscreen;
+            currentScreenState = ScreenState.Hidden;
 
             transitionOnTime = TimeSpan.FromSeconds(0.333);
             transitionOffTime = TimeSpan.FromSeconds(0.333);

@@ -38,7 +38,7 @@ namespace Book_of_Biblets
 
         public OptionsScreen()
         {            
-            currentScreenState = ScreenState.Rising;
+            currentScreenState = ScreenState.TransitionOn;
             transitionOnTime = TimeSpan.FromSeconds(0.333);
             transitionOffTime = TimeSpan.FromSeconds(0.333);
 

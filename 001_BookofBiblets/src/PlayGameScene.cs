@@ -5,9 +5,6 @@ using XNALibrary;
 
 namespace Book_of_Biblets
 {
-    // allow the class to handle its own events
-    public delegate void PageTurnedHandler();
-
     /// <summary>
     /// This is a 3D scene that adds the book and pages to the background.
     /// </summary>

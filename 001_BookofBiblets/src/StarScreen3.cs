@@ -116,8 +116,8 @@ namespace Book_of_Biblets
             spriteBatch.Begin();
 
             texture.Draw(spriteBatch, GameManager.screens.screenCenter, Color.White * transitionPosition);
-            GameManager.gameText["Trivia"].Draw("Score: " + score, new Vector2(640, 280), Color.Black * transitionPosition, 0f, Justification.Center);
-            GameManager.gameText["Trivia"].Draw("Best: " + best, new Vector2(640, 380), Color.Black * transitionPosition, 0f, Justification.Center);
+            GameManager.gameText["Trivia"].Draw("Score: " + score, new Vector2(640, 280), Color.Black * transitionPosition, 0f, Text.Justification.Center);
+            GameManager.gameText["Trivia"].Draw("Best: " + best, new Vector2(640, 380), Color.Black * transitionPosition, 0f, Text.Justification.Center);
 
             DrawStars(spriteBatch);
 

@@ -47,7 +47,7 @@ namespace Book_of_Biblets
 
         public override void HandleInput()
         {
-            if (currentScreenState != ScreenState.Game)
+            if (currentScreenState != ScreenState.Active)
                 return;
 
             if (GameManager.input.KeyPressed(Keys.A) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A))

@@ -210,7 +210,7 @@ namespace Book_of_Biblets
         public TheBlameGameScreen()
         {
             // The screen starts hidden. HandleInput ignores all input until the screen manager
-            // makes it Visible.
+            // makes it Active.
             currentScreenState = ScreenState.Hidden;
 
             #region Defaults
@@ -669,7 +669,7 @@ namespace Book_of_Biblets
         {
             // Input is skipped entirely while the screen is transitioning or hidden. That also
             // means no page pause checks run.
-            if (currentScreenState != ScreenState.Visible) return;
+            if (currentScreenState != ScreenState.Active) return;
             // Back on a keyboard and Start on a gamepad both open the pause screen.
             if (GameManager.input.KeyPressed(Keys.Back) || 
                     GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.Start))

@@ -89,7 +89,7 @@ namespace Book_of_Biblets
 
 		public TowerOfBabelScreen()
 		{
-			currentScreenState = ScreenState.FadeOut;
+			currentScreenState = ScreenState.Hidden;
 
 			clouds.Position = new Vector2(640, 200);
 			reverseClouds.Position = new Vector2(640, 200);

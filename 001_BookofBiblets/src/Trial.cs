@@ -45,7 +45,7 @@ namespace Book_of_Biblets
 
         public override void HandleInput()
         {
-            if(currentScreenState != ScreenState.Running) return;
+            if(currentScreenState != ScreenState.Active) return;
 
             if (GameManager.input.KeyPressed(Keys.A) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A))
             {
@@ -79,7 +79,7 @@ namespace Book_of_Biblets
 
             base.Update(gameTime);
 
-            if (currentScreenState != ScreenState.Running) return;
+            if (currentScreenState != ScreenState.Active) return;
 
             // Once the game stops being a trial, as after a purchase, the story and game unlock
             // flags are set and the screen closes by itself without waiting for input.

@@ -9,9 +9,9 @@ namespace Book_of_Biblets
     {
         public TriviaScreen1()
         {
-            // Starts as TransitionOut so that HandleInput ignores input until the screen becomes
+            // Starts as Hidden so that HandleInput ignores input until the screen becomes
             // Active.
-            currentScreenState = ScreenState.TransitionOut;
+            currentScreenState = ScreenState.Hidden;
         }
 
         public override void SwappedHandler()

@@ -15,7 +15,7 @@ namespace Book_of_Biblets
     {
         public TriviaScreen4()
         {
-            currentScreenState = ScreenState.Offscreen;
+            currentScreenState = ScreenState.Hidden;
         }
 
         public override void SwappedHandler()

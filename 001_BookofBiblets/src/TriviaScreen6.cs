@@ -10,7 +10,7 @@ namespace Book_of_Biblets
         #region GAMEPLAY
         public TriviaScreen6() : base()
         {
-            currentScreenState = Screen.ScreenState.INACTIVE;
+            currentScreenState = Screen.ScreenState.Hidden;
         }
 
         public override void SwappedHandler()
@@ -21,7 +21,7 @@ namespace Book_of_Biblets
 
         public override void HandleInput()
         {
-            if (currentScreenState != Screen.ScreenState.ACTIVE)
+            if (currentScreenState != Screen.ScreenState.Active)
                 return;
             if (GameManager.input.KeyPressed(Keys.Back) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.Start))
                 GameManager.screens.SwapScreen(myName, "Pause2");

@@ -37,7 +37,7 @@ namespace Book_of_Biblets
 		public TriviaScreenBase()
 			: base()
 		{
-			currentScreenState = ScreenState.Entering;
+			currentScreenState = ScreenState.TransitionOn;
 
 			// The flash starts off-screen to the left, and UpdateFlash sends it back to this same
 			// spot after each sweep.
@@ -506,7 +506,7 @@ namespace Book_of_Biblets
 		public TriviaScreen7()
 			: base()
 		{
-			currentScreenState = ScreenState.Entering;
+			currentScreenState = ScreenState.TransitionOn;
 		}
 
 		public override void SwappedHandler()

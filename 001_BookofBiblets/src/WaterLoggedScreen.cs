@@ -167,9 +167,9 @@ namespace Book_of_Biblets
             jepethWife = new Biblet("Water-Logged//Japheth's wife", "Misc//green eye", new Vector2(-730, 461));
             jepethWife.Scale = new Vector2(0.2f);
             #endregion
-            // Starting in TransitionOff lets the base Screen fade the scene in. Many layers are
+            // Starting in TransitionOn lets the base Screen fade the scene in. Many layers are
             // drawn with Color.White * TransitionPosition.
-            currentScreenState = ScreenState.TransitionOff;
+            currentScreenState = ScreenState.TransitionOn;
 
             donkey.Position = new Vector2(200, 500);
             

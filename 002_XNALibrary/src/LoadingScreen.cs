@@ -38,16 +38,20 @@ namespace XNALibrary
 
         public virtual void Load(string assetName, Screen screenToLoad)
         {
+            // OpenGL draws only on the thread that owns its context, so the loading screen is
+            // drawn here, once, before the load; the worker only updates it.
+            DrawThreaded(GameManager.spriteBatch, GameManager.primitiveBatch, loadStartTime);
+
             // begin the background thread
             backgroundThread.Start();
 
-            // The next screen loads on this thread while the worker animates this screen.
+            // The next screen loads on this thread while the worker updates this screen.
             GameManager.screens.ReplaceScreen(assetName, assetName, screenToLoad);
             GameManager.screens.LoadScreen(assetName);
 
             // Wait until the thread finishes
             backgroundThreadFinish.Set();
-            // Join after Set so the worker's last Update and draw finish before the screens are
+            // Join after Set so the worker's last Update finishes before the screens are
             // swapped.
             backgroundThread.Join();
 
@@ -67,8 +71,6 @@ namespace XNALibrary
                 GameTime gameTime = GetGameTime(ref time);
 
                 Update(gameTime);
-
-                DrawThreaded(GameManager.spriteBatch, GameManager.primitiveBatch, gameTime);
             }
         }
 
@@ -87,8 +89,8 @@ namespace XNALibrary
         }
 
         /// <summary>
-        /// Override to draw the loading animation; it is called from the worker thread, not from
-        /// the game's Draw.
+        /// Override to draw the loading screen and present it; Load calls it once, outside the
+        /// game's Draw.
         /// </summary>
         public virtual void DrawThreaded(SpriteBatch spriteBatch, PrimitiveBatch primitiveBatch, GameTime gameTime)
         {
