@@ -20,7 +20,7 @@ namespace Book_of_Biblets
         Sprite background = new Sprite("AreWeThereYet//Game//background");
         Sprite grid = new Sprite("AreWeThereYet//Game//grid");
         Sprite paperBack = new Sprite("PaperBack");
-        Camera2D cam = new Camera2D(new Vector2(640, 300), 1.5f);
+        Camera2D cam = new Camera2D(new Vector2(640, 300), 1.5f, 0f);
 
         /// <summary>
         /// 100000 and 10000 both sit above any real move count, so they mean "no best yet" until a
@@ -131,7 +131,7 @@ namespace Book_of_Biblets
             if (GameManager.input.KeyPressed(Keys.Up) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.DPadUp) || GameManager.input.ThumbStickTimedUp(GameManager.player.Index, false))
             {
                 timeTilTitle = TimeSpan.FromSeconds(15);
-                cam.currState = XNALibrary.Camera2D.ZoomStates.Wait;
+                cam.currState = XNALibrary.Camera2D.ZoomStates.normal;
                 // A move is counted only when MoveAbram reports that Abram actually moved, so
                 // bumping into a wall costs nothing.
                 if (maze.MoveAbram(AbramsMaze.Direction.Up))
@@ -141,7 +141,7 @@ namespace Book_of_Biblets
             if (GameManager.input.KeyPressed(Keys.Left) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.DPadLeft) || GameManager.input.ThumbStickTimedLeft(GameManager.player.Index, false))
             {
                 timeTilTitle = TimeSpan.FromSeconds(15);
-                cam.currState = XNALibrary.Camera2D.ZoomStates.Wait;
+                cam.currState = XNALibrary.Camera2D.ZoomStates.normal;
                 if (maze.MoveAbram(AbramsMaze.Direction.Left))
                     numMoves++;
             }
@@ -149,7 +149,7 @@ namespace Book_of_Biblets
             if (GameManager.input.KeyPressed(Keys.Down) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.DPadDown) || GameManager.input.ThumbStickTimedDown(GameManager.player.Index, false))
             {
                 timeTilTitle = TimeSpan.FromSeconds(15);
-                cam.currState = XNALibrary.Camera2D.ZoomStates.Wait;
+                cam.currState = XNALibrary.Camera2D.ZoomStates.normal;
                 if (maze.MoveAbram(AbramsMaze.Direction.Down))
                     numMoves++;
             }
@@ -157,7 +157,7 @@ namespace Book_of_Biblets
             if (GameManager.input.KeyPressed(Keys.Right) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.DPadRight) || GameManager.input.ThumbStickTimedRight(GameManager.player.Index, false))
             {
                 timeTilTitle = TimeSpan.FromSeconds(15);                
-                cam.currState = XNALibrary.Camera2D.ZoomStates.Wait;
+                cam.currState = XNALibrary.Camera2D.ZoomStates.normal;
                 if (maze.MoveAbram(AbramsMaze.Direction.Right))
                     numMoves++;
             }

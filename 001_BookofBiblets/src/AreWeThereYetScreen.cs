@@ -1637,7 +1637,7 @@ namespace Book_of_Biblets
         /// </summary>
         public void Egypt(object sender, EventArgs e)
         {
-            cam.currState = Camera2D.ZoomStates.None;
+            cam.currState = Camera2D.ZoomStates.normal;
             cam.position = new Vector2(4480, 360);
 
             // Assigning pharoahBack makes the Draw test for the river true.
@@ -1684,7 +1684,7 @@ namespace Book_of_Biblets
         /// </summary>
         public void ReturnFromEgypt(object sender, EventArgs e)
         {
-            cam.currState = Camera2D.ZoomStates.None;
+            cam.currState = Camera2D.ZoomStates.normal;
             cam.position = new Vector2(3200, 360);
 
             // A fresh Sprite is loaded instead of reusing the earlier object. This also makes the

@@ -197,7 +197,7 @@ namespace Book_of_Biblets
             // Input is ignored while a zoom, page turn or return is in progress. It is also
             // ignored while the camera is not at rest, so a selection cannot start a second
             // transition mid-animation.
-            if (zooming || swapping || swappingBack || picZoom.currState != Camera2D.ZoomStates.Resting)
+            if (zooming || swapping || swappingBack || picZoom.currState != Camera2D.ZoomStates.normal)
                 return;
 
             if (GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.DPadRight) || GameManager.input.KeyPressed(Keys.Right))
@@ -220,7 +220,7 @@ namespace Book_of_Biblets
 
             // This check runs again because the page-turn and back keys above may have just set
             // swapping or swappingBack. That stops A from also starting a zoom in the same frame.
-            if (zooming || swapping || swappingBack || picZoom.currState != Camera2D.ZoomStates.Resting)
+            if (zooming || swapping || swappingBack || picZoom.currState != Camera2D.ZoomStates.normal)
                 return;
 
             if ((GameManager.input.KeyPressed(Keys.A) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A)) && !swapping && !zooming)

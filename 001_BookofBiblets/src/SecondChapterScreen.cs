@@ -220,7 +220,7 @@ namespace Book_of_Biblets
 
             // Input is ignored while a fade, page turn or camera zoom is in progress, so a second
             // swap cannot start on top of one already running.
-            if (zooming || swapping || swappingBack || picZoom.currState != Camera2D.ZoomStates.none)
+            if (zooming || swapping || swappingBack || picZoom.currState != Camera2D.ZoomStates.normal)
                 return;
 
             if (GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.DPadRight) ||
@@ -245,7 +245,7 @@ namespace Book_of_Biblets
 
             // Checked again because the Right, Left or B handling above may have just started a
             // swap. This keeps A from also starting a zoom in that same frame.
-            if (zooming || swapping || swappingBack || picZoom.currState != Camera2D.ZoomStates.none)
+            if (zooming || swapping || swappingBack || picZoom.currState != Camera2D.ZoomStates.normal)
                 return;
 
             if ((GameManager.input.KeyPressed(Keys.A) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A)) &&

@@ -149,7 +149,7 @@ namespace Book_of_Biblets
 
             // Input is ignored while any transition, page turn or camera zoom is running;
             // otherwise a second press could start another swap midway.
-            if (zooming || swapping || swappingBack || picZoom.currState != Camera2D.ZoomStates.ZoomedOut)
+            if (zooming || swapping || swappingBack || picZoom.currState != Camera2D.ZoomStates.normal)
                 return;
             
             #region TurnPage
@@ -173,7 +173,7 @@ namespace Book_of_Biblets
 
             // Checked again because the turn-back keys above may have just set swappingBack, so A
             // in the same frame must not also start a zoom.
-            if (zooming || swapping || swappingBack || picZoom.currState != Camera2D.ZoomStates.ZoomedOut)
+            if (zooming || swapping || swappingBack || picZoom.currState != Camera2D.ZoomStates.normal)
                 return;
 
             if ((GameManager.input.KeyPressed(Keys.A) ||

@@ -9,6 +9,11 @@ using Microsoft.Xna.Framework.Input;
 
 namespace XNALibrary
 {
+    /// <summary>
+    /// Raised by Camera2D when a zoom animation ends, with the zoom it reached.
+    /// </summary>
+    public delegate void cam2DZoomCompleted(object sender, float zoom);
+
     public class Camera2D
     {
         public enum ZoomStates
