@@ -255,6 +255,9 @@ namespace XNALibrary
 
         public override void Update(GameTime gameTime)
         {
+            // XACT advances its cues only when the engine is updated each frame.
+            engine.Update();
+
             for (int i = 0; i < playingSounds.Length; ++i)
             {
                 if (playingSounds[i] != null)
