@@ -42,10 +42,10 @@ namespace Book_of_Biblets
         public Sprite clouds = new Sprite("TowerOfBabel//clouds for animation");
         public Sprite reverseClouds = new Sprite("TowerOfBabel//clouds for animation");
 
-        Biblet Esau = new Biblet("EatABirthright//Esau", "Misc//Blank", "Misc//Green Eye", new Vector2(180, 390));
-        Biblet Jacob = new Biblet("EatABirthright//Jacob", "EatABirthright//Jacob back", null, "Misc//Blue Eye",
+        Biblet Esau = new Biblet("EatABirthright//Esau", "Misc//Blank", "Misc//green eye", new Vector2(180, 390));
+        Biblet Jacob = new Biblet("EatABirthright//Jacob", "EatABirthright//Jacob back", null, "Misc//blue eye",
             new Vector2(955, 440));
-        Biblet midWife = new Biblet("EatABirthright//midwife", "Misc//Blue Eye", new Vector2(959, 440));
+        Biblet midWife = new Biblet("EatABirthright//midwife", "Misc//blue eye", new Vector2(959, 440));
 
         Sprite stew = new Sprite("EatABirthright//stew");
 

@@ -60,7 +60,7 @@ namespace Book_of_Biblets
         public Sprite text10 = new Sprite("JacobsLadder//135");
         
 
-        public Biblet jacobBiblet = new Biblet("EatABirthright//Jacob", "EatABirthright//Jacob back", null, "Misc//Blue Eye", new Vector2(1185, 435));
+        public Biblet jacobBiblet = new Biblet("EatABirthright//Jacob", "EatABirthright//Jacob back", null, "Misc//blue eye", new Vector2(1185, 435));
                                     
         public JacobsLadderScreen()
         {

@@ -13,9 +13,9 @@ namespace Book_of_Biblets
 	public class TriviaScreenBase : Screen
 	{
 		protected Sprite background = new Sprite("Misc//Scroll"),
-						 buttonA = new Sprite("Misc//buttonAFinished"),
-						 buttonB = new Sprite("Misc//buttonBFinished"),
-						 buttonX = new Sprite("Misc//buttonXFinished"),
+						 buttonA = new Sprite("Misc//ButtonAFinished"),
+						 buttonB = new Sprite("Misc//ButtonBFinished"),
+						 buttonX = new Sprite("Misc//ButtonXFinished"),
 						 flash = new Sprite("Misc//light scroll effect"),
 						 paperBack = new Sprite("PaperBack"),
 						 checkMark = new Sprite("Misc//check mark"),
