@@ -13,7 +13,7 @@ using XNALibrary;
 namespace Book_of_Biblets
 {
     /// <summary>
-    /// Brick made of a kinematic Farseer body, one 50x30 display-pixel rectangle fixture, and a
+    /// Brick made of a dynamic Farseer body, one 50x30 display-pixel rectangle fixture, and a
     /// two-frame sprite whose frame shows the damage taken.
     /// </summary>
     public class BrickBase
@@ -40,7 +40,7 @@ namespace Book_of_Biblets
 
             hitBox.Friction = 500;
             hitBox.Restitution = .05f;
-            hitBox.Body.BodyType = BodyType.Kinematic;
+            hitBox.Body.BodyType = BodyType.Dynamic;
             hitBox.Body.Mass = 1;
             hitBox.Body.OnCollision += new OnCollisionEventHandler(Body_OnCollision);
         }
@@ -139,7 +139,7 @@ namespace Book_of_Biblets
 
             hitBox.Friction = 100;
             hitBox.Restitution = .85f;
-            hitBox.Body.BodyType = BodyType.Kinematic;
+            hitBox.Body.BodyType = BodyType.Dynamic;
             hitBox.Body.Mass = 1;
 
         }

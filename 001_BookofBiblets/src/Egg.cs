@@ -44,7 +44,7 @@ namespace Book_of_Biblets
 
             hitBox.Friction = 3;
             hitBox.Restitution = .05f;
-            hitBox.Body.BodyType = BodyType.Kinematic;
+            hitBox.Body.BodyType = BodyType.Dynamic;
             hitBox.Body.Mass = 1;
 
             hitBox.OnCollision += new OnCollisionEventHandler(OnCollision);
