@@ -1,5 +1,6 @@
 namespace XNALibrary
 {
+    using System;
     using System.Collections.Generic;
     using Book_of_Biblets;
     using Microsoft.Xna.Framework;
@@ -39,6 +40,10 @@ namespace XNALibrary
             GameManager.game = game;
             GameManager.content = content;
             GameManager.graphics = graphics;
+            // With multisampling preferred MonoGame asks the driver for 32 samples, more than most
+            // give, and the device is not created; XNA used at most 4.
+            graphics.PreparingDeviceSettings += (sender, e) =>
+                e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount = Math.Min(e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount, 4);
 
             audio = new AudioManager(game);
             screens = new ScreenManager(graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight);
