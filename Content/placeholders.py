@@ -35,7 +35,11 @@ RULES = [
     (r'.*/(Text|Story)/\w+|TowerOfBabel/9\d|JacobsLadder/1\d\d|LetThereBeLight/\d+', (1000, 160)),
     # backgrounds drawn at scale 0.8 over the whole screen
     (r'EatABirthright/background|EatABirthRight/Game/background|JacobsLadder/Game/background'
-     r'|LetThereBeLight/Game/background|TowerofBabel/Game/background|AreWeThereYet/background \w+', (1600, 900)),
+     r'|LetThereBeLight/Game/background|TowerofBabel/Game/background|AreWeThereYet/background \w+'
+     r'|TheBlameGame/Game/background|Water-Logged/Game/background', (1600, 900)),
+    (r'TheBlameGame/Game/(highlight|red piece|blue piece)', (83, 83)),
+    (r'Water-Logged/Game/board', (500, 375)),
+    (r'Water-Logged/Game/piece \d+', (125, 125)),
     (r'AreWeThereYet/Game/background', (2000, 1400)),  # the 21 x 21 maze of 61 px cells, zoomed
     (r'AreWeThereYet/Game/grid', (1300, 1300)),
     (r'AreWeThereYet/Game/(piece|switch)', (56, 56)),
