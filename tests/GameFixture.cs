@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Book_of_Biblets;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+// The game and its screens share GameManager's statics, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BookOfBiblets.Tests
+{
+    /// <summary>
+    /// The real game, started once for the tests that need it, in a window on the display the
+    /// tests run under. Frames run one at a time, and keys are pressed by handing MonoGame's
+    /// keyboard the keys that are down.
+    /// </summary>
+    public sealed class GameFixture : IDisposable
+    {
+        private static readonly MethodInfo SetKeys = typeof(Keyboard).GetMethod("SetKeys", BindingFlags.NonPublic | BindingFlags.Static);
+
+        public readonly BOBGame Game;
+
+        public GameFixture()
+        {
+            // The game reads Content/ and Games/ from its working directory.
+            Environment.CurrentDirectory = AppContext.BaseDirectory;
+            Game = new BOBGame();
+            Game.RunOneFrame();
+        }
+
+        public void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+                Game.RunOneFrame();
+        }
+
+        /// <summary>
+        /// Holds the keys down for one frame, then lets them go for one frame.
+        /// </summary>
+        public void Press(params Keys[] keys)
+        {
+            SetKeys.Invoke(null, new object[] { new List<Keys>(keys) });
+            Game.RunOneFrame();
+            SetKeys.Invoke(null, new object[] { new List<Keys>() });
+            Game.RunOneFrame();
+        }
+
+        /// <summary>
+        /// Runs frames until the condition holds, failing after about the given seconds.
+        /// </summary>
+        public void RunUntil(Func<bool> condition, double seconds)
+        {
+            for (int i = 0; i < seconds * 60 && !condition(); i++)
+                Game.RunOneFrame();
+            Assert.True(condition());
+        }
+
+        public void Dispose()
+        {
+            Game.Dispose();
+        }
+    }
+
+    [CollectionDefinition("Game")]
+    public class GameCollection : ICollectionFixture<GameFixture>
+    {
+    }
+}
