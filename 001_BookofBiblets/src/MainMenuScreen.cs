@@ -122,8 +122,6 @@ namespace Book_of_Biblets
                             GameManager.screens.ResetScreen("ThirdChaps");
                             GameManager.screens.ResetScreen("Options");
                             GameManager.screens.ResetScreen("Other Games");
-                            // The keyboard's Space matches on every pass; the first pad wins.
-                            break;
                         }
                     }
                 }
