@@ -58,8 +58,8 @@ RULES = [
     (r'AreWeThereYet/hoof print', (20, 20)),
     (r'Credits/.*', (700, 2000)),  # scrolled upwards at scale 0.5
     (r'EatABirthright/stew', (40, 30)),
-    (r'EatABirthright/Game/large block.*', (228, 59)),  # slider cells are 114 x 59
-    (r'EatABirthright/Game/(small block|fire|highlight).*', (114, 59)),
+    (r'EatABirthright/Game/(large block|fire).*', (114, 118)),  # slider cells are 114 x 59
+    (r'EatABirthright/Game/(small block|highlight).*', (114, 59)),
     (r'EatABirthright/Game/grid', (800, 480)),
     (r'JacobsLadder/angel', (100, 150)),
     (r'JacobsLadder/Angel of the Lord', (800, 1200)),
@@ -109,7 +109,22 @@ RULES = [
      r'|AreWeThereYet/(choose land|desert extension|Game/Shade)|TheBlameGame/desert|Water-Logged/rain', (1280, 720)),
 ]
 
-# One colour per top folder (folder case ignored); Misc/Blank stays fully transparent.
+# Textures with a colour of their own, first matching pattern wins: the mini-games' pieces, stars
+# and cursors stand out from their folder's colour, and overlays drawn over what they frame (the
+# stars a result earns, the maze) are see-through.
+OWN = [
+    (r'Misc/(Blank|stars)|AreWeThereYet/Game/grid', (0, 0, 0, 0)), (r'AreWeThereYet/Game/Shade', (0, 0, 0, 200)),
+    (r'AreWeThereYet/Game/piece', (120, 60, 30, 255)), (r'EatABirthright/Game/.* with glow', (255, 230, 150, 255)),
+    (r'EatABirthright/Game/fire', (230, 60, 20, 255)), (r'EatABirthright/Game/large block', (190, 100, 40, 255)),
+    (r'EatABirthright/Game/small block', (230, 200, 60, 255)), (r'.*/Game/highlight.*', (255, 255, 255, 140)),
+    (r'LetThereBeLight/Game/basket \w+', (120, 70, 30, 255)), (r'LetThereBeLight/Game/blue star', (40, 60, 220, 255)),
+    (r'LetThereBeLight/Game/red star|TheBlameGame/Game/red piece', (210, 40, 40, 255)),
+    (r'LetThereBeLight/Game/gold star', (240, 200, 40, 255)), (r'TheBlameGame/Game/blue piece', (40, 60, 200, 255)),
+    (r'Water-Logged/Game/board', (240, 240, 240, 255)), (r'Water-Logged/Game/cursor', (0, 0, 0, 160)),
+    (r'Water-Logged/Game/piece \d+', (230, 150, 60, 255)),
+]
+
+# One colour per top folder (folder case ignored).
 COLOURS = {
     'arewethereyet': (222, 200, 160), 'credits': (230, 230, 230), 'eatabirthright': (214, 170, 130),
     'jacobsladder': (170, 180, 220), 'leftpage': (235, 225, 200), 'lettherebelight': (150, 160, 200),
@@ -148,8 +163,8 @@ def main():
         if os.path.exists(path + '.png'):
             continue
         os.makedirs(os.path.dirname(path + '.png'), exist_ok=True)
-        colour = (0, 0, 0, 0) if name == 'Misc/Blank' else \
-            COLOURS.get(name.split('/')[0].lower(), (128, 128, 128)) + (255,)
+        colour = next((c for pattern, c in OWN if re.fullmatch(pattern, name)),
+                      COLOURS.get(name.split('/')[0].lower(), (128, 128, 128)) + (255,))
         write_png(path + '.png', *size(name), colour)
         made += 1
     print('placeholders.py: %d of %d textures written' % (made, len(names)))
