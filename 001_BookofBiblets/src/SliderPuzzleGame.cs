@@ -280,7 +280,7 @@ namespace Book_of_Biblets
                         int x1 = mod % grid.GetLength(1);
                         int y1 = mod / grid.GetLength(1);
 
-                        if (grid[y1, x1] == 9)
+                        if (y1 == grid.GetLength(0) || grid[y1, x1] == 9)
                             return selection - grid.GetLength(1);
                         return selection + grid.GetLength(1);
                     }
