@@ -56,7 +56,7 @@ namespace Book_of_Biblets
                 // Swaps back to the screen being covered, which sees this screen as fromScreen.
                 GameManager.screens.SwapScreen(myName, covering.myName);
             }
-            if (GameManager.input.KeyPressed(Keys.Back) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.Back))
+            if (GameManager.input.KeyPressed(Keys.Back) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.Start))
             {
                 GameManager.audio.PlaySong("Theme");
                 GameManager.screens.SwapScreen(myName, "SecondChaps");
