@@ -129,7 +129,7 @@ namespace Book_of_Biblets
             if ((GameManager.input.KeyPressed(Keys.A) ||
                 GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A)) &&
                 gameWon)
-                GameManager.screens.SwapScreen(myName, "Stars2", (int)numMoves, best, 9999, 100, 75);
+                GameManager.screens.SwapScreen(myName, "Stars2", (int)numMoves, best, 9999, 99, 74);
 
 
             // Moves are counted only when the puzzle reports that its input changed the board.
