@@ -110,8 +110,8 @@ RULES = [
 ]
 
 # Textures with a colour of their own, first matching pattern wins: the mini-games' pieces, stars
-# and cursors, and the button icons, stand out from their folder's colour, and overlays drawn over what they frame (the
-# stars a result earns, the maze) are see-through.
+# and cursors and the button icons stand out from their folder's colour, and overlays drawn over
+# what they frame (the stars a result earns, the maze, the trivia's light sweep) are see-through.
 OWN = [
     (r'Misc/light scroll effect', (255, 255, 255, 60)), (r'Misc/Button\w+', (60, 60, 60, 255)),
     (r'Misc/(Blank|stars)|AreWeThereYet/Game/grid', (0, 0, 0, 0)), (r'AreWeThereYet/Game/Shade', (0, 0, 0, 200)),
