@@ -122,7 +122,6 @@ namespace Book_of_Biblets
                             GameManager.screens.ResetScreen("ThirdChaps");
                             GameManager.screens.ResetScreen("Options");
                             GameManager.screens.ResetScreen("Other Games");
-                            break;
                         }
                     }
                 }
