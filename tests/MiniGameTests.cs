@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using Book_of_Biblets;
 using Microsoft.Xna.Framework;
@@ -244,7 +243,7 @@ namespace BookOfBiblets.Tests
         [Fact]
         public void CatchAFallingStarScoresTheStarsTheBasketCatches()
         {
-            using (new Pad())
+            using (new VirtualPad())
             {
                 // The pad's player, as if its A had opened the book.
                 GameManager.player.Index = PlayerIndex.One;
@@ -284,13 +283,13 @@ namespace BookOfBiblets.Tests
         [Fact]
         public void TheMazesPauseOpensAndExitsWithStartAsItsPromptSays()
         {
-            using (Pad pad = new Pad())
+            using (VirtualPad pad = new VirtualPad())
             {
                 GameManager.player.Index = PlayerIndex.One;
                 Open("SecondChaps", 5, "Abrams");
-                pad.Press(fixture, Pad.Start);
+                pad.Press(fixture, VirtualPad.Start);
                 fixture.RunUntil(() => Active("TOOWInstruct"), 5);
-                pad.Press(fixture, Pad.Start);
+                pad.Press(fixture, VirtualPad.Start);
                 Back("SecondChaps");
             }
         }
@@ -403,66 +402,6 @@ namespace BookOfBiblets.Tests
             piece.FollowCursor(new Vector2(330, 240));
             piece.UnSelect();
             Assert.False(piece.Enabled);
-        }
-
-        /// <summary>
-        /// A gamepad for the screens that pause without one: SDL's virtual joystick, handed to
-        /// MonoGame as its event loop would on a controller-added event (RunOneFrame reads none).
-        /// </summary>
-        sealed class Pad : IDisposable
-        {
-            [StructLayout(LayoutKind.Sequential)]
-            struct Desc
-            {
-                public ushort version, type, naxes, nbuttons, nhats, vendor, product, padding;
-                public uint buttonMask, axisMask;
-                public IntPtr name, userdata, update, setPlayerIndex, rumble, rumbleTriggers, setLed, sendEffect;
-            }
-
-            [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickAttachVirtualEx(ref Desc desc);
-            [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickGetDeviceInstanceID(int index);
-            [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickDetachVirtual(int index);
-            [DllImport("libSDL2-2.0.so.0")] static extern IntPtr SDL_JoystickFromInstanceID(int id);
-            [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte down);
-            [DllImport("libSDL2-2.0.so.0")] static extern void SDL_GameControllerUpdate();
-
-            /// <summary>
-            /// In SDL's game-controller order: A, B, X, Y, Back, Guide, Start.
-            /// </summary>
-            public const int Start = 6;
-            readonly int index, id;
-
-            public Pad()
-            {
-                Desc desc = new Desc { version = 1, type = 1, naxes = 6, nbuttons = 15 };
-                index = SDL_JoystickAttachVirtualEx(ref desc);
-                id = SDL_JoystickGetDeviceInstanceID(index);
-                Call("AddDevice", index);
-            }
-
-            static void Call(string method, int device)
-            {
-                typeof(GamePad).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { device });
-            }
-
-            /// <summary>
-            /// Holds the button down for one frame, then lets it go for one.
-            /// </summary>
-            public void Press(GameFixture fixture, int button)
-            {
-                foreach (byte down in new byte[] { 1, 0 })
-                {
-                    SDL_JoystickSetVirtualButton(SDL_JoystickFromInstanceID(id), button, down);
-                    SDL_GameControllerUpdate();
-                    fixture.Frames(1);
-                }
-            }
-
-            public void Dispose()
-            {
-                Call("RemoveDevice", id);
-                SDL_JoystickDetachVirtual(index);
-            }
         }
     }
 }

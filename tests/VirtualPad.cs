@@ -32,7 +32,7 @@ namespace BookOfBiblets.Tests
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
         [DllImport(Sdl)] static extern void SDL_JoystickUpdate();
 
-        public const int A = 0;
+        public const int A = 0, Start = 6;
         readonly int index;
         readonly IntPtr joystick, name = Marshal.StringToHGlobalAnsi("Test pad");
 
@@ -53,6 +53,17 @@ namespace BookOfBiblets.Tests
         {
             SDL_JoystickSetVirtualButton(joystick, button, (byte)(down ? 1 : 0));
             SDL_JoystickUpdate();
+        }
+
+        /// <summary>
+        /// Holds the button down for one frame, then lets it go for one.
+        /// </summary>
+        public void Press(GameFixture fixture, int button)
+        {
+            Button(button, true);
+            fixture.Frames(1);
+            Button(button, false);
+            fixture.Frames(1);
         }
 
         public void Dispose()
