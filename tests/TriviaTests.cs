@@ -58,6 +58,8 @@ namespace BookOfBiblets.Tests
             int page = (round + 2) / 3;
             bool wasTrial = BOBGame.trial;
             Guide.SimulateTrialMode = round == 3;
+            // The keyboard's player, as if Space had opened the book; a pad test may have bound another.
+            GameManager.player.Index = PlayerIndex.One;
             try
             {
                 MenuTests.WithoutTheSaveFile(file =>
