@@ -126,6 +126,13 @@ namespace BookOfBiblets.Tests
             finally
             {
                 Hold();
+                // Out of the Stars popup with A, as a player leaves it, so the chapter page zooms
+                // back out and releases the game before the menu comes back.
+                if (Active.myName.StartsWith("Stars"))
+                {
+                    Tap(Keys.A);
+                    Step(200);
+                }
                 GameManager.screens.SwapScreen(Active.myName, "MainMenu");
                 Step(30);
                 Guide.SimulateTrialMode = true;
