@@ -128,11 +128,12 @@ namespace BookOfBiblets.Tests
                 Hold();
                 // Out of the Stars popup with A, as a player leaves it, so the chapter page zooms
                 // back out and releases the game before the menu comes back.
-                if (Active.myName.StartsWith("Stars"))
+                for (int i = 0; i < 100 && Active.myName.StartsWith("Stars"); i++)
                 {
                     Tap(Keys.A);
-                    Step(200);
+                    Step(10);
                 }
+                Step(200);
                 GameManager.screens.SwapScreen(Active.myName, "MainMenu");
                 Step(30);
                 Guide.SimulateTrialMode = true;
