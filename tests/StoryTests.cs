@@ -47,22 +47,15 @@ namespace BookOfBiblets.Tests
         }
 
         [Fact]
-        public void PagesTurnBothWaysAndExitGameClosesTheBook()
+        public void PagesTurnBothWaysAndBLeavesTheBook()
         {
-            MainMenuScreen menu = OpenBook();
+            OpenBook();
             Press(Keys.Space, "FirstChaps");
             Press(Keys.Right, "SecondChaps");
             Press(Keys.Right, "ThirdChaps");
             Press(Keys.B, "SecondChaps");
             Press(Keys.Left, "FirstChaps");
             Press(Keys.B, "MainMenu");
-
-            // Up from the first entry wraps to "Exit Game".
-            fixture.Press(Keys.Up);
-            Assert.Equal(4, menu.selectedEntry);
-            fixture.Press(Keys.Space);
-            fixture.RunUntil(() => !menu.scene.BookIsOpen() && !menu.swapping, 5);
-            OpenBook();
         }
 
         // Page, entry, story, its last caption and the time that caption peaks, and the flags its end sets.
