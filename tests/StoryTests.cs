@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Book_of_Biblets;
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using XNALibrary;
@@ -23,8 +22,6 @@ namespace BookOfBiblets.Tests
         public StoryTests(GameFixture fixture)
         {
             this.fixture = fixture;
-            // A pointer resting over a page 1 entry selects it every frame.
-            Mouse.SetPosition(0, 0);
         }
 
         private static Screen Active { get { return GameManager.screens.activeScreen; } }
@@ -32,25 +29,14 @@ namespace BookOfBiblets.Tests
         private void Press(Keys key, string reaches)
         {
             fixture.Press(key);
-            fixture.RunUntil(() => Active.myName == reaches && Active.currentScreenState == Screen.ScreenState.Active, 10);
-        }
-
-        private MainMenuScreen OpenBook()
-        {
-            fixture.RunUntil(() => Active.myName == "MainMenu" && Active.currentScreenState == Screen.ScreenState.Active, 10);
-            MainMenuScreen menu = (MainMenuScreen)Active;
-            if (!menu.scene.BookIsOpen())
-                fixture.Press(Keys.Space);
-            fixture.RunUntil(() => menu.scene.BookIsOpen(), 5);
-            menu.selectedEntry = 0;
-            return menu;
+            MenuTests.RunUntilActive(fixture, reaches, 10);
         }
 
         [Fact]
         public void PagesTurnBothWaysAndBLeavesTheBook()
         {
-            OpenBook();
-            Press(Keys.Space, "FirstChaps");
+            MenuTests.ChooseOnMainMenu(fixture, 0);
+            MenuTests.RunUntilActive(fixture, "FirstChaps", 10);
             Press(Keys.Right, "SecondChaps");
             Press(Keys.Right, "ThirdChaps");
             Press(Keys.B, "SecondChaps");
@@ -75,59 +61,59 @@ namespace BookOfBiblets.Tests
         public void AStoryPlaysToItsEndThenUnlocksAndSavesTheNextChapter(string page, int entry, string story, string lastCaption, double peak, string unlocks)
         {
             Guide.SimulateTrialMode = false;
-            OpenBook();
-            string gamertag = GameManager.player.Gamertag(PlayerIndex.One);
-            SaveData before = GameManager.devices.LoadGame("BOBCreation", gamertag);
             try
             {
-                Press(Keys.Space, "FirstChaps");
-                if (page != "FirstChaps")
-                    Press(Keys.Right, "SecondChaps");
-                if (page == "ThirdChaps")
-                    Press(Keys.Right, "ThirdChaps");
-                ((MenuScreen)Active).selectedEntry = entry;
-                fixture.Press(Keys.A);
-                fixture.RunUntil(() => Active.myName == story && Active.currentScreenState == Screen.ScreenState.Active, 60);
-                Screen screen = Active;
-                Assert.Equal("Load", screen.fromScreen.myName);
-                GameManager.data = new SaveData();
-
-                // Seek to just before the last caption peaks.
-                Type type = screen.GetType();
-                FieldInfo phase = type.GetField("currPhase"), waiting = type.GetField("waitForResponse", Fields);
-                StoryBoard clock = (StoryBoard)(type.GetField("textAnimation", Fields) ?? type.GetField("text1Animation", Fields)).GetValue(screen);
-                phase.SetValue(screen, Enum.Parse(phase.FieldType, lastCaption));
-                type.GetMethod("SetAllAnimations").Invoke(screen, new object[] { TimeSpan.FromSeconds(peak - 0.5) });
-                type.GetMethod("StartAllAnimation").Invoke(screen, null);
-
-                // The story stops at the peak and waits for A; A lets it run on to its end.
-                fixture.RunUntil(() => (bool)waiting.GetValue(screen), 2);
-                TimeSpan held = clock.positionInTime;
-                Assert.True(held >= TimeSpan.FromSeconds(peak));
-                fixture.Frames(10);
-                Assert.Equal(held, clock.positionInTime);
-                fixture.Press(Keys.A);
-                Assert.Equal("end", phase.GetValue(screen).ToString());
-                Assert.True(clock.positionInTime > TimeSpan.FromSeconds(peak));
-
-                fixture.Press(Keys.A);
-                Assert.Equal(page, Active.myName);
-                SaveData saved = GameManager.devices.LoadGame("BOBCreation", gamertag);
-                foreach (FieldInfo flag in typeof(SaveData).GetFields().Where(f => f.Name.EndsWith("Unlocked")))
+                MenuTests.WithoutTheSaveFile(file =>
                 {
-                    bool expected = unlocks.Split(' ').Contains(flag.Name.Replace("Unlocked", ""));
-                    Assert.True(expected == (bool)flag.GetValue(GameManager.data), flag.Name);
-                    Assert.True(expected == (bool)flag.GetValue(saved), flag.Name + " saved");
-                }
+                    MenuTests.ChooseOnMainMenu(fixture, 0);
+                    MenuTests.RunUntilActive(fixture, "FirstChaps", 10);
+                    if (page != "FirstChaps")
+                        Press(Keys.Right, "SecondChaps");
+                    if (page == "ThirdChaps")
+                        Press(Keys.Right, "ThirdChaps");
+                    ((MenuScreen)Active).selectedEntry = entry;
+                    fixture.Press(Keys.A);
+                    fixture.RunUntil(() => Active.myName == story && Active.currentScreenState == Screen.ScreenState.Active, 60);
+                    Screen screen = Active;
+                    Assert.Equal("Load", screen.fromScreen.myName);
+                    GameManager.data = new SaveData();
 
-                // The page zooms back out and lets the story go.
-                FieldInfo leaving = Active.GetType().GetField("unloadScreen", Fields);
-                fixture.RunUntil(() => !(bool)leaving.GetValue(Active), 5);
-                Assert.Null(Active.fromScreen);
+                    // Seek to just before the last caption peaks.
+                    Type type = screen.GetType();
+                    FieldInfo phase = type.GetField("currPhase"), waiting = type.GetField("waitForResponse", Fields);
+                    StoryBoard clock = (StoryBoard)(type.GetField("textAnimation", Fields) ?? type.GetField("text1Animation", Fields)).GetValue(screen);
+                    phase.SetValue(screen, Enum.Parse(phase.FieldType, lastCaption));
+                    type.GetMethod("SetAllAnimations").Invoke(screen, new object[] { TimeSpan.FromSeconds(peak - 0.5) });
+                    type.GetMethod("StartAllAnimation").Invoke(screen, null);
+
+                    // The story stops at the peak and waits for A; A lets it run on to its end.
+                    fixture.RunUntil(() => (bool)waiting.GetValue(screen), 2);
+                    TimeSpan held = clock.positionInTime;
+                    Assert.True(held >= TimeSpan.FromSeconds(peak));
+                    fixture.Frames(10);
+                    Assert.Equal(held, clock.positionInTime);
+                    fixture.Press(Keys.A);
+                    Assert.Equal("end", phase.GetValue(screen).ToString());
+                    Assert.True(clock.positionInTime > TimeSpan.FromSeconds(peak));
+
+                    fixture.Press(Keys.A);
+                    Assert.Equal(page, Active.myName);
+                    SaveData saved = GameManager.devices.LoadGame("BOBCreation", GameManager.player.Gamertag(GameManager.player.Index));
+                    foreach (FieldInfo flag in typeof(SaveData).GetFields().Where(f => f.Name.EndsWith("Unlocked")))
+                    {
+                        bool expected = unlocks.Split(' ').Contains(flag.Name.Replace("Unlocked", ""));
+                        Assert.True(expected == (bool)flag.GetValue(GameManager.data), flag.Name);
+                        Assert.True(expected == (bool)flag.GetValue(saved), flag.Name + " saved");
+                    }
+
+                    // The page zooms back out and lets the story go.
+                    FieldInfo leaving = Active.GetType().GetField("unloadScreen", Fields);
+                    fixture.RunUntil(() => !(bool)leaving.GetValue(Active), 5);
+                    Assert.Null(Active.fromScreen);
+                });
             }
             finally
             {
-                GameManager.devices.SaveGame(before, "BOBCreation", gamertag);
                 GameManager.data = new SaveData();
                 Guide.SimulateTrialMode = true;
                 for (int i = 0; i < 3 && Active.myName.EndsWith("Chaps"); i++)
