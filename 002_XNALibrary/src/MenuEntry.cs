@@ -37,12 +37,8 @@ namespace XNALibrary
         public void CalculateCollisionArea(Text font)
         {
             Vector2 size = font.Measure(EntryText) * scale;
-            float left = Position.X;
-            if (font.CurrentJustification == Text.Justification.Center)
-                left -= size.X / 2;
-            else if (font.CurrentJustification == Text.Justification.Right)
-                left -= size.X;
-            collisionArea = new Rectangle((int)left, (int)(Position.Y - size.Y / 2), (int)size.X, (int)size.Y);
+            Vector2 corner = Position - Text.Origin(size, font.CurrentJustification);
+            collisionArea = new Rectangle((int)corner.X, (int)corner.Y, (int)size.X, (int)size.Y);
         }
 
         public bool MouseOver(Vector2 mouse)

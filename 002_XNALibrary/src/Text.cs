@@ -44,14 +44,21 @@ namespace XNALibrary
 
         public void Draw(string text, Vector2 position, Vector2 scale, Color color, float rotation, Justification justification)
         {
-            Vector2 size = font.MeasureString(text);
+            GameManager.spriteBatch.DrawString(font, text, position, color, rotation, Origin(font.MeasureString(text), justification), scale, SpriteEffects.None, 0);
+        }
+
+        /// <summary>
+        /// The point of text of this size that sits on the drawing position: the middle of its
+        /// height, and its left edge, centre or right edge as justified.
+        /// </summary>
+        public static Vector2 Origin(Vector2 size, Justification justification)
+        {
             Vector2 origin = new Vector2(0, size.Y / 2);
             if (justification == Justification.Center)
                 origin.X = size.X / 2;
             else if (justification == Justification.Right)
                 origin.X = size.X;
-
-            GameManager.spriteBatch.DrawString(font, text, position, color, rotation, origin, scale, SpriteEffects.None, 0);
+            return origin;
         }
     }
 }
