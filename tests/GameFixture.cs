@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Reflection;
 using Book_of_Biblets;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -18,6 +20,9 @@ namespace BookOfBiblets.Tests
     public sealed class GameFixture : IDisposable
     {
         private static readonly MethodInfo SetKeys = typeof(Keyboard).GetMethod("SetKeys", BindingFlags.NonPublic | BindingFlags.Static);
+        private static readonly FieldInfo Accumulated = typeof(Game).GetField("_accumulatedElapsedTime", BindingFlags.NonPublic | BindingFlags.Instance),
+            PreviousTicks = typeof(Game).GetField("_previousTicks", BindingFlags.NonPublic | BindingFlags.Instance),
+            GameTimer = typeof(Game).GetField("_gameTimer", BindingFlags.NonPublic | BindingFlags.Instance);
 
         public readonly BOBGame Game;
 
@@ -36,13 +41,36 @@ namespace BookOfBiblets.Tests
         }
 
         /// <summary>
+        /// Runs frames of exactly one 1/60 s update each, undrawn and without waiting for the clock,
+        /// so that minutes of play take seconds.
+        /// </summary>
+        public void Step(int frames = 1)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                PreviousTicks.SetValue(Game, ((Stopwatch)GameTimer.GetValue(Game)).Elapsed.Ticks);
+                Accumulated.SetValue(Game, Game.TargetElapsedTime);
+                Game.SuppressDraw();
+                Game.RunOneFrame();
+            }
+        }
+
+        /// <summary>
+        /// Holds the keys down from the next frame on; no keys lets every key go.
+        /// </summary>
+        public void Hold(params Keys[] keys)
+        {
+            SetKeys.Invoke(null, new object[] { new List<Keys>(keys) });
+        }
+
+        /// <summary>
         /// Holds the keys down for one frame, then lets them go for one frame.
         /// </summary>
         public void Press(params Keys[] keys)
         {
-            SetKeys.Invoke(null, new object[] { new List<Keys>(keys) });
+            Hold(keys);
             Game.RunOneFrame();
-            SetKeys.Invoke(null, new object[] { new List<Keys>() });
+            Hold();
             Game.RunOneFrame();
         }
 

@@ -21,8 +21,6 @@ namespace BookOfBiblets.Tests
     [Collection("Game")]
     public class MiniGameTests : IDisposable
     {
-        static readonly MethodInfo SetKeys = typeof(Keyboard).GetMethod("SetKeys", BindingFlags.NonPublic | BindingFlags.Static);
-
         /// <summary>
         /// The fewest moves that trade the apples and oranges (84, by a breadth-first search): where
         /// the empty cell goes each time, Up and Down along the grid's first index.
@@ -97,15 +95,8 @@ namespace BookOfBiblets.Tests
         /// </summary>
         void Hold(int frames, params Keys[] keys)
         {
-            SetKeys.Invoke(null, new object[] { new List<Keys>(keys) });
-            TimeSpan max = fixture.Game.MaxElapsedTime;
-            fixture.Game.MaxElapsedTime = fixture.Game.TargetElapsedTime;
-            for (int i = 0; i < frames; i++)
-            {
-                fixture.Game.SuppressDraw();
-                fixture.Game.RunOneFrame();
-            }
-            fixture.Game.MaxElapsedTime = max;
+            fixture.Hold(keys);
+            fixture.Step(frames);
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using Book_of_Biblets;
 using FarseerPhysics.Dynamics;
@@ -19,10 +18,6 @@ namespace BookOfBiblets.Tests
     [Collection("Game")]
     public class PhysicsGameTests
     {
-        private static readonly MethodInfo SetKeys = typeof(Keyboard).GetMethod("SetKeys", BindingFlags.NonPublic | BindingFlags.Static);
-        private static readonly FieldInfo Accumulated = Field(typeof(Game), "_accumulatedElapsedTime"), PreviousTicks = Field(typeof(Game), "_previousTicks"),
-            GameTimer = Field(typeof(Game), "_gameTimer");
-
         private readonly GameFixture fixture;
 
         public PhysicsGameTests(GameFixture fixture)
@@ -48,39 +43,19 @@ namespace BookOfBiblets.Tests
 
         private static Screen Active { get { return GameManager.screens.activeScreen; } }
 
-        /// <summary>
-        /// Runs frames of exactly one 1/60 s update each, undrawn and without waiting for the clock,
-        /// so that minutes of play take seconds.
-        /// </summary>
-        private void Step(int frames = 1)
-        {
-            for (int i = 0; i < frames; i++)
-            {
-                PreviousTicks.SetValue(fixture.Game, ((System.Diagnostics.Stopwatch)GameTimer.GetValue(fixture.Game)).Elapsed.Ticks);
-                Accumulated.SetValue(fixture.Game, fixture.Game.TargetElapsedTime);
-                fixture.Game.SuppressDraw();
-                fixture.Game.RunOneFrame();
-            }
-        }
-
         private void Until(Func<bool> condition, int frames)
         {
             for (int i = 0; i < frames && !condition(); i++)
-                Step();
+                fixture.Step();
             Assert.True(condition());
-        }
-
-        private void Hold(params Keys[] keys)
-        {
-            SetKeys.Invoke(null, new object[] { new List<Keys>(keys) });
         }
 
         private void Tap(Keys key)
         {
-            Hold(key);
-            Step();
-            Hold();
-            Step();
+            fixture.Hold(key);
+            fixture.Step();
+            fixture.Hold();
+            fixture.Step();
         }
 
         /// <summary>
@@ -114,35 +89,30 @@ namespace BookOfBiblets.Tests
         /// </summary>
         private void FullVersion(Action play)
         {
-            string save = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "BookOfBiblets",
-                GameManager.player.Gamertag(PlayerIndex.One), "BOBCreation");
-            byte[] kept = File.Exists(save) ? File.ReadAllBytes(save) : null;
-            File.Delete(save);
-            Guide.SimulateTrialMode = false;
-            try
+            MenuTests.WithoutTheSaveFile(file =>
             {
-                play();
-            }
-            finally
-            {
-                Hold();
-                // Out of the Stars popup with A, as a player leaves it, so the chapter page zooms
-                // back out and releases the game before the menu comes back.
-                for (int i = 0; i < 100 && Active.myName.StartsWith("Stars"); i++)
+                Guide.SimulateTrialMode = false;
+                try
                 {
-                    Tap(Keys.A);
-                    Step(10);
+                    play();
                 }
-                Step(200);
-                GameManager.screens.SwapScreen(Active.myName, "MainMenu");
-                Step(30);
-                Guide.SimulateTrialMode = true;
-                GameManager.data = new SaveData();
-                if (kept != null)
-                    File.WriteAllBytes(save, kept);
-                else
-                    File.Delete(save);
-            }
+                finally
+                {
+                    fixture.Hold();
+                    // Out of the Stars popup with A, as a player leaves it, so the chapter page zooms
+                    // back out and releases the game before the menu comes back.
+                    for (int i = 0; i < 100 && Active.myName.StartsWith("Stars"); i++)
+                    {
+                        Tap(Keys.A);
+                        fixture.Step(10);
+                    }
+                    fixture.Step(200);
+                    GameManager.screens.SwapScreen(Active.myName, "MainMenu");
+                    fixture.Step(30);
+                    Guide.SimulateTrialMode = true;
+                    GameManager.data = new SaveData();
+                }
+            });
         }
 
         /// <summary>
@@ -168,7 +138,7 @@ namespace BookOfBiblets.Tests
                     Screen sky = Open(2, "GreekToMe");
                     List<BrickBase> bricks = Get<List<BrickBase>>(sky, "bricks");
                     Bird bird = Get<Bird>(sky, "bird");
-                    Action pressA = () => { pad.Button(VirtualPad.A, true); Step(); pad.Button(VirtualPad.A, false); Step(); };
+                    Action pressA = () => { pad.Button(VirtualPad.A, true); fixture.Step(); pad.Button(VirtualPad.A, false); fixture.Step(); };
 
                     pressA(); // starts the round; the dove enters from the left
                     Until(() => Get<Vector2>(bird, "position").X > 480, 200);
@@ -179,7 +149,7 @@ namespace BookOfBiblets.Tests
                     // The rest are knocked out the game's own way, which ends the round.
                     foreach (BrickBase brick in bricks.ToArray())
                         brick.Die();
-                    Step();
+                    fixture.Step();
                     Assert.Equal("Stars2", Active.myName);
                     Assert.Equal(new[] { 1, 1 }, Shown());
                     Assert.Equal(1, GameManager.data.TowerMoves);
@@ -207,8 +177,8 @@ namespace BookOfBiblets.Tests
                     float lowest = 0;
                     for (int frame = 0; frame < 60 * 45 && angels.Contains(played[i]); frame++)
                     {
-                        Hold(i == 2 ? new[] { Keys.Left } : pilot.Decide(played[i], planets));
-                        Step();
+                        fixture.Hold(i == 2 ? new[] { Keys.Left } : pilot.Decide(played[i], planets));
+                        fixture.Step();
                         lowest = Math.Max(lowest, Get<Fixture>(played[i], "angelFixture").Body.Position.Y);
                     }
                     Assert.DoesNotContain(played[i], angels);
