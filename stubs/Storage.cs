@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.Xna.Framework.Storage, which MonoGame does not have. A storage device is
-// a folder in this user's application-data folder; selecting one finishes at once.
+// a folder in this user's application-data folder, made if it is missing; selecting one finishes at once.
 namespace Microsoft.Xna.Framework.Storage
 {
     using System;
@@ -8,8 +8,6 @@ namespace Microsoft.Xna.Framework.Storage
 
     public sealed class StorageDevice
     {
-        private static readonly string Root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "BookOfBiblets");
-
         public bool IsConnected { get { return true; } }
 
         public static IAsyncResult BeginShowSelector(PlayerIndex player, AsyncCallback callback, object state)
@@ -24,7 +22,8 @@ namespace Microsoft.Xna.Framework.Storage
 
         public IAsyncResult BeginOpenContainer(string displayName, AsyncCallback callback, object state)
         {
-            return Finished(new StorageContainer(Path.Combine(Root, displayName)), callback, state);
+            return Finished(new StorageContainer(Path.Combine(Environment.GetFolderPath(
+                Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "BookOfBiblets", displayName)), callback, state);
         }
 
         public StorageContainer EndOpenContainer(IAsyncResult result)

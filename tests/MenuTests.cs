@@ -53,7 +53,8 @@ namespace BookOfBiblets.Tests
         /// </summary>
         internal static void WithoutTheSaveFile(Action<string> body)
         {
-            string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "BookOfBiblets",
+            string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData,
+                Environment.SpecialFolderOption.Create), "BookOfBiblets",
                 GameManager.player.Gamertag(GameManager.player.Index) ?? "none", "BOBCreation");
             byte[] old = File.Exists(file) ? File.ReadAllBytes(file) : null;
             try
