@@ -110,10 +110,13 @@ RULES = [
 ]
 
 # Textures with a colour of their own, first matching pattern wins: the mini-games' pieces, stars
-# and cursors and the button icons stand out from their folder's colour, and overlays drawn over
-# what they frame (the stars a result earns, the maze, the trivia's light sweep) are see-through.
+# and cursors, the trivia's marks and the button icons stand out from their folder's colour, and
+# what is drawn over what it frames or hides (the stars a result earns, the maze, the trivia's
+# light sweep, the coming-soon picture, the front plants) is see-through.
 OWN = [
-    (r'Misc/light scroll effect', (255, 255, 255, 60)), (r'Misc/Button\w+', (60, 60, 60, 255)),
+    (r'Misc/light scroll effect|Misc/book screeny', (255, 255, 255, 60)), (r'Misc/Button\w+', (60, 60, 60, 255)),
+    (r'TheBlameGame/1front plants', (40, 120, 40, 90)), (r'Misc/check mark', (40, 170, 60, 255)),
+    (r'Misc/x mark', (210, 40, 40, 255)),
     (r'Misc/(Blank|stars)|AreWeThereYet/Game/grid', (0, 0, 0, 0)), (r'AreWeThereYet/Game/Shade', (0, 0, 0, 200)),
     (r'AreWeThereYet/Game/piece', (120, 60, 30, 255)), (r'EatABirthright/Game/.* with glow', (255, 230, 150, 255)),
     (r'EatABirthright/Game/fire', (230, 60, 20, 255)), (r'EatABirthright/Game/large block', (190, 100, 40, 255)),
@@ -122,7 +125,10 @@ OWN = [
     (r'LetThereBeLight/Game/red star|TheBlameGame/Game/red piece', (210, 40, 40, 255)),
     (r'LetThereBeLight/Game/gold star', (240, 200, 40, 255)), (r'TheBlameGame/Game/blue piece', (40, 60, 200, 255)),
     (r'Water-Logged/Game/board', (240, 240, 240, 255)), (r'Water-Logged/Game/cursor', (0, 0, 0, 160)),
-    (r'Water-Logged/Game/piece \d+', (230, 150, 60, 255)),
+    (r'Water-Logged/Game/piece \d+', (230, 150, 60, 255)), (r'EatABirthright/Game/grid', (90, 60, 40, 255)),
+    (r'TowerOfBabel/Game/brick.*', (170, 80, 50, 255)), (r'TowerOfBabel/Game/dove', (250, 250, 250, 255)),
+    (r'TowerOfBabel/Game/egg', (250, 210, 90, 255)), (r'JacobsLadder/Game/angel \w+', (255, 240, 150, 255)),
+    (r'JacobsLadder/Game/planet \d', (200, 90, 40, 255)),
 ]
 
 # One colour per top folder (folder case ignored).
