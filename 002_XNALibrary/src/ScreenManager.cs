@@ -30,8 +30,8 @@ namespace XNALibrary
             screenWidth = width;
             screenHeight = height;
             screenCenter = new Vector2(width / 2, height / 2);
-            // The title-safe area of a television: the inner 90%.
-            safeArea = new Rectangle(width / 20, height / 20, width * 9 / 10, height * 9 / 10);
+            // The title-safe area of a television: the inner 80%.
+            safeArea = new Rectangle(width / 10, height / 10, width * 8 / 10, height * 8 / 10);
         }
 
         #region Registering
