@@ -286,10 +286,10 @@ namespace Book_of_Biblets
 
             bask.DrawFront(spriteBatch);
 
-            GameManager.gameText["Trivia"].Draw("Score:", new Vector2(989, 565), Color.White, 0.0f, Text.Justification.Left);
+            GameManager.gameText["Trivia"].Draw("Score:", new Vector2(989, 565), Color.White, 0.0f, Text.Justification.Right);
             GameManager.gameText["Trivia"].Draw(score.ToString(), new Vector2(1009, 565), Color.White, 0.0f, Text.Justification.Center);
 
-            GameManager.gameText["Trivia"].Draw("Time:", new Vector2(989, 595), Color.White, 0.0f, Text.Justification.Left);
+            GameManager.gameText["Trivia"].Draw("Time:", new Vector2(989, 595), Color.White, 0.0f, Text.Justification.Right);
             GameManager.gameText["Trivia"].Draw(string.Format("{0:D2}:{1:D2}",
                                                 timeLeft.Minutes, timeLeft.Seconds),
                                                 new Vector2(1009, 595), Color.White, 0.0f, Text.Justification.Center);
@@ -297,12 +297,12 @@ namespace Book_of_Biblets
             // A best of 0 means no saved score and shows " ---".
             if (best != 0)
             {
-                GameManager.gameText["Trivia"].Draw("Best:", new Vector2(989, 535), Color.White, 0.0f, Text.Justification.Left);
+                GameManager.gameText["Trivia"].Draw("Best:", new Vector2(989, 535), Color.White, 0.0f, Text.Justification.Right);
                 GameManager.gameText["Trivia"].Draw(best.ToString(), new Vector2(1009, 535), Color.White, 0.0f, Text.Justification.Center);
             }
             else
             {
-                GameManager.gameText["Trivia"].Draw("Best:", new Vector2(989, 535), Color.White, 0.0f, Text.Justification.Left);
+                GameManager.gameText["Trivia"].Draw("Best:", new Vector2(989, 535), Color.White, 0.0f, Text.Justification.Right);
                 GameManager.gameText["Trivia"].Draw(" ---", new Vector2(1009, 535), Color.White, 0.0f, Text.Justification.Center);
             }
 
