@@ -110,12 +110,14 @@ RULES = [
 ]
 
 # Textures with a colour of their own, first matching pattern wins: the mini-games' pieces, stars
-# and cursors, the trivia's marks and the button icons stand out from their folder's colour, and
-# what is drawn over what it frames or hides (the stars a result earns, the maze, the trivia's
-# light sweep, the coming-soon picture, the front plants) is see-through.
+# and cursors, the trivia's marks, Adam and Eve and the button icons stand out from their folder's
+# colour, and what is drawn over what it frames or hides (the stars a result earns, the maze, the
+# trivia's light sweep, the coming-soon picture, the garden's front plants and snake tree) is
+# see-through.
 OWN = [
     (r'Misc/light scroll effect|Misc/book screeny', (255, 255, 255, 60)), (r'Misc/Button\w+', (60, 60, 60, 255)),
-    (r'TheBlameGame/1front plants', (40, 120, 40, 90)), (r'Misc/check mark', (40, 170, 60, 255)),
+    (r'TheBlameGame/1(front plants|snake tree)', (40, 120, 40, 90)), (r'TheBlameGame/Adam.*', (70, 110, 200, 255)),
+    (r'TheBlameGame/Eve.*', (200, 90, 140, 255)), (r'Misc/check mark', (40, 170, 60, 255)),
     (r'Misc/x mark', (210, 40, 40, 255)),
     (r'Misc/(Blank|stars)|AreWeThereYet/Game/grid', (0, 0, 0, 0)), (r'AreWeThereYet/Game/Shade', (0, 0, 0, 200)),
     (r'AreWeThereYet/Game/piece', (120, 60, 30, 255)), (r'EatABirthright/Game/.* with glow', (255, 230, 150, 255)),
