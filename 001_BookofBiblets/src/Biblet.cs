@@ -201,6 +201,7 @@ namespace Book_of_Biblets
 
             idleHand.LoadContent(content);
             appleHand.LoadContent(content);
+            holdHand.LoadContent(content);
 
             if (bodyUp.AssetName != null)
                 bodyUp.LoadContent(content);
@@ -362,7 +363,11 @@ namespace Book_of_Biblets
             armRight.Update(gameTime);
             armRightAnimation.Update(gameTime);
 
-            
+            // Held objects follow the hands where the last Draw placed them.
+            if (objInLeftHand != null)
+                objInLeftHand.Update(LeftHandPosition, scale, LeftHandRotation);
+            if (objInRightHand != null)
+                objInRightHand.Update(RightHandPosition, scale, RightHandRotation);
 
 
             eye.Update(gameTime);
@@ -459,7 +464,8 @@ namespace Book_of_Biblets
                     rArmPos = new Vector2(0, -20);
                     // The activity returns to nothing right after the event, so a handler that
                     // sets a new activity here keeps it.
-                    rightHandRaised(this, null);
+                    if (rightHandRaised != null)
+                        rightHandRaised(this, null);
                     currActivity = Activities.nothing;
                 }
             }
@@ -469,7 +475,8 @@ namespace Book_of_Biblets
                 if(rArmPos.Y > 0)
                 {
                     rArmPos = new Vector2(0, 0);
-                    rightHandLowered(this, null);
+                    if (rightHandLowered != null)
+                        rightHandLowered(this, null);
                     currActivity = Activities.nothing;
                 }
             }
@@ -986,7 +993,7 @@ namespace Book_of_Biblets
             {
                 handRight = Sprite.Copy(appleHand);
                 backHandRight = Sprite.Copy(appleHand);
-                currActivity = Activities.eatingAppleL;
+                currActivity = Activities.eatingAppleR;
                 armRightAnimation = new Bone2DStoryBoard(
                 new KeyValuePair<String, Bone2D>("1", armRight.bones[0]),
                 new KeyValuePair<String, Bone2D>("2", armRight.bones[1]),
@@ -1022,7 +1029,7 @@ namespace Book_of_Biblets
             {
                 handLeft = Sprite.Copy(appleHand);
                 backHandLeft = Sprite.Copy(appleHand);
-                currActivity = Activities.eatingAppleR;
+                currActivity = Activities.eatingAppleL;
                 armLeftAnimation = new Bone2DStoryBoard(
                 new KeyValuePair<String, Bone2D>("1", armLeft.bones[0]),
                 new KeyValuePair<String, Bone2D>("2", armLeft.bones[1]),
@@ -1281,9 +1288,8 @@ namespace Book_of_Biblets
                 obj.Position = offset*scale + pos;
                 obj.Effect = effect;
                 rotation = rot;
-                // The Z rotation matrix turns the already offset position around the world origin
-                // by rot.
-                obj.Position = Vector2.Transform(obj.Position, Matrix.CreateRotationZ(rotation));
+                // The Z rotation matrix turns the offset around the hand by rot.
+                obj.Position = pos + Vector2.Transform(obj.Position - pos, Matrix.CreateRotationZ(rotation));
                 obj.Rotation = rot;
             }
 
