@@ -2,7 +2,9 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Book_of_Biblets;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using XNALibrary;
 using Xunit;
@@ -56,9 +58,12 @@ namespace BookOfBiblets.Tests
             { "ThirdChaps", 0, "JacobsLadder", "text10", 45, "games7" },
         };
 
-        [Theory]
-        [MemberData(nameof(Stories))]
-        public void AStoryPlaysToItsEndThenUnlocksAndSavesTheNextChapter(string page, int entry, string story, string lastCaption, double peak, string unlocks)
+        /// <summary>
+        /// Opens the story from its chapter page entry in the full version, with the player's save
+        /// file put back afterwards, and seeks it to the caption, the given seconds before its peak;
+        /// ends on the main menu.
+        /// </summary>
+        private void PlayStory(string page, int entry, string story, string caption, double seconds, Action<Screen, StoryBoard> play)
         {
             Guide.SimulateTrialMode = false;
             try
@@ -78,44 +83,24 @@ namespace BookOfBiblets.Tests
                     Assert.Equal("Load", screen.fromScreen.myName);
                     GameManager.data = new SaveData();
 
-                    // Seek to just before the last caption peaks.
                     Type type = screen.GetType();
-                    FieldInfo phase = type.GetField("currPhase"), waiting = type.GetField("waitForResponse", Fields);
-                    StoryBoard clock = (StoryBoard)(type.GetField("textAnimation", Fields) ?? type.GetField("text1Animation", Fields)).GetValue(screen);
-                    phase.SetValue(screen, Enum.Parse(phase.FieldType, lastCaption));
-                    type.GetMethod("SetAllAnimations").Invoke(screen, new object[] { TimeSpan.FromSeconds(peak - 0.5) });
+                    FieldInfo phase = type.GetField("currPhase");
+                    phase.SetValue(screen, Enum.Parse(phase.FieldType, caption));
+                    type.GetMethod("SetAllAnimations").Invoke(screen, new object[] { TimeSpan.FromSeconds(seconds) });
                     type.GetMethod("StartAllAnimation").Invoke(screen, null);
-
-                    // The story stops at the peak and waits for A; A lets it run on to its end.
-                    fixture.RunUntil(() => (bool)waiting.GetValue(screen), 2);
-                    TimeSpan held = clock.positionInTime;
-                    Assert.True(held >= TimeSpan.FromSeconds(peak));
-                    fixture.Frames(10);
-                    Assert.Equal(held, clock.positionInTime);
-                    fixture.Press(Keys.A);
-                    Assert.Equal("end", phase.GetValue(screen).ToString());
-                    Assert.True(clock.positionInTime > TimeSpan.FromSeconds(peak));
-
-                    fixture.Press(Keys.A);
-                    Assert.Equal(page, Active.myName);
-                    SaveData saved = GameManager.devices.LoadGame("BOBCreation", GameManager.player.Gamertag(GameManager.player.Index));
-                    foreach (FieldInfo flag in typeof(SaveData).GetFields().Where(f => f.Name.EndsWith("Unlocked")))
-                    {
-                        bool expected = unlocks.Split(' ').Contains(flag.Name.Replace("Unlocked", ""));
-                        Assert.True(expected == (bool)flag.GetValue(GameManager.data), flag.Name);
-                        Assert.True(expected == (bool)flag.GetValue(saved), flag.Name + " saved");
-                    }
-
-                    // The page zooms back out and lets the story go.
-                    FieldInfo leaving = Active.GetType().GetField("unloadScreen", Fields);
-                    fixture.RunUntil(() => !(bool)leaving.GetValue(Active), 5);
-                    Assert.Null(Active.fromScreen);
+                    play(screen, (StoryBoard)(type.GetField("textAnimation", Fields) ?? type.GetField("text1Animation", Fields)).GetValue(screen));
                 });
             }
             finally
             {
                 GameManager.data = new SaveData();
                 Guide.SimulateTrialMode = true;
+                if (Active.myName == story)
+                {
+                    GameManager.screens.SwapScreen(story, page);
+                    fixture.RunUntil(() => Active.currentScreenState == Screen.ScreenState.Active
+                        && ((dynamic)Active).picZoom.currState == Camera2D.ZoomStates.normal, 5);
+                }
                 for (int i = 0; i < 3 && Active.myName.EndsWith("Chaps"); i++)
                 {
                     string at = Active.myName;
@@ -124,6 +109,86 @@ namespace BookOfBiblets.Tests
                         fixture.Frames(1);
                 }
             }
+        }
+
+        [Theory]
+        [MemberData(nameof(Stories))]
+        public void AStoryPlaysToItsEndThenUnlocksAndSavesTheNextChapter(string page, int entry, string story, string lastCaption, double peak, string unlocks)
+        {
+            // From just before the last caption peaks.
+            PlayStory(page, entry, story, lastCaption, peak - 0.5, (screen, clock) =>
+            {
+                FieldInfo phase = screen.GetType().GetField("currPhase"), waiting = screen.GetType().GetField("waitForResponse", Fields);
+
+                // The story stops at the peak and waits for A; A lets it run on to its end.
+                fixture.RunUntil(() => (bool)waiting.GetValue(screen), 2);
+                TimeSpan held = clock.positionInTime;
+                Assert.True(held >= TimeSpan.FromSeconds(peak));
+                fixture.Frames(10);
+                Assert.Equal(held, clock.positionInTime);
+                fixture.Press(Keys.A);
+                Assert.Equal("end", phase.GetValue(screen).ToString());
+                Assert.True(clock.positionInTime > TimeSpan.FromSeconds(peak));
+
+                fixture.Press(Keys.A);
+                Assert.Equal(page, Active.myName);
+                SaveData saved = GameManager.devices.LoadGame("BOBCreation", GameManager.player.Gamertag(GameManager.player.Index));
+                foreach (FieldInfo flag in typeof(SaveData).GetFields().Where(f => f.Name.EndsWith("Unlocked")))
+                {
+                    bool expected = unlocks.Split(' ').Contains(flag.Name.Replace("Unlocked", ""));
+                    Assert.True(expected == (bool)flag.GetValue(GameManager.data), flag.Name);
+                    Assert.True(expected == (bool)flag.GetValue(saved), flag.Name + " saved");
+                }
+
+                // The page zooms back out and lets the story go.
+                FieldInfo leaving = Active.GetType().GetField("unloadScreen", Fields);
+                fixture.RunUntil(() => !(bool)leaving.GetValue(Active), 5);
+                Assert.Null(Active.fromScreen);
+            });
+        }
+
+        /// <summary>
+        /// The Biblets' chatter in The Tower of Babel starts at 18 s and runs on, into the sixth
+        /// caption.
+        /// </summary>
+        [Fact]
+        public void TheTowerOfBabelsBibletsChatterFromEighteenSeconds()
+        {
+            PlayStory("SecondChaps", 0, "TowerOfBabel", "text6", 17.5, (screen, clock) =>
+            {
+                while (clock.positionInTime < TimeSpan.FromSeconds(18.1))
+                    fixture.Step();
+                Assert.True(GameManager.audio.IsSoundPlaying("Bablet Biblets"));
+            });
+        }
+
+        /// <summary>
+        /// A Biblet raises and lowers its hand with no one listening for it, and what it is given
+        /// to hold stays where its hand is.
+        /// </summary>
+        [Fact]
+        public void ABibletsHandRaisesLowersAndCarriesWhatItHolds()
+        {
+            Biblet biblet = new Biblet("EatABirthright//Esau", "Misc//green eye", new Vector2(640, 400));
+            biblet.LoadContent(GameManager.content);
+            GameTime frame = new GameTime(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1 / 60.0));
+            biblet.RaiseHand(false);
+            for (int i = 0; i < 12; i++)
+                biblet.Update(frame);
+            biblet.LowerHand(false);
+            for (int i = 0; i < 12; i++)
+                biblet.Update(frame);
+            Assert.Equal(Biblet.Activities.nothing, biblet.currActivity);
+
+            biblet.SetObjectInHand("EatABirthright//stew", new Vector2(10, 0), Vector2.One, SpriteEffects.None, true);
+            GameManager.spriteBatch.Begin();
+            biblet.Draw(GameManager.spriteBatch);
+            GameManager.spriteBatch.End();
+            biblet.Update(frame);
+            Biblet.ObjectInHand held = (Biblet.ObjectInHand)typeof(Biblet).GetField("objInLeftHand", Fields).GetValue(biblet);
+            Vector2 expected = biblet.LeftHandPosition + Vector2.Transform(new Vector2(10, 0), Matrix.CreateRotationZ(biblet.LeftHandRotation));
+            Assert.Equal(expected.X, held.obj.Position.X, 3);
+            Assert.Equal(expected.Y, held.obj.Position.Y, 3);
         }
     }
 }

@@ -99,6 +99,7 @@ namespace Book_of_Biblets
 			// Chatter sound window on the shared timeline, from 18 s to 22.5 s.
 			bibletsChatter.AddEventKey(System.TimeSpan.FromSeconds(18), new StoryBoardHandler(Talk));
 			bibletsChatter.AddEventKey(System.TimeSpan.FromSeconds(22.5f), new StoryBoardHandler(Stop));
+			bibletsChatter.Start();
 
 			riverTop.Position = new Vector2(175, 480);
 			riverBottom.Position = new Vector2(175, 480);
@@ -524,13 +525,16 @@ namespace Book_of_Biblets
 
 			camelsFadeIn.Update(gameTime);
 
-			// From 15 s on, the jumping animation is held on frame 0 and the chatter is cut. This
-			// check runs every frame while the timeline is past that point.
+			bibletsChatter.Update(gameTime);
+
+			// From 15 s on, the jumping animation is held on frame 0, and past the chatter window
+			// the chatter is cut. This check runs every frame while the timeline is past that point.
 			if (bibletsScattered.positionInTime >= System.TimeSpan.FromSeconds(15))
 			{
 				biblets.CurrFrame = 0;
 				biblets.FPS = 0;
-				GameManager.audio.StopSound("Bablet Biblets", true);
+				if (bibletsScattered.positionInTime >= System.TimeSpan.FromSeconds(22.5))
+					GameManager.audio.StopSound("Bablet Biblets", true);
 			}
 
 			// Clouds drift at 10 px per second. Draw adds a copy one width behind, so the scene
@@ -568,6 +572,8 @@ namespace Book_of_Biblets
 			bibletsScattered.positionInTime = time;
 
 			camelsFadeIn.positionInTime = time;
+
+			bibletsChatter.PositionInTime = time;
 		}
 
 
@@ -585,6 +591,8 @@ namespace Book_of_Biblets
 			bibletsScattered.Start();
 
 			camelsFadeIn.Start();
+
+			bibletsChatter.Start();
 		}
 
 
@@ -602,6 +610,8 @@ namespace Book_of_Biblets
 			bibletsScattered.Stop();
 
 			camelsFadeIn.Stop();
+
+			bibletsChatter.Stop();
 		}
 
 
