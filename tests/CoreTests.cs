@@ -1,5 +1,6 @@
 using System;
 using Book_of_Biblets;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using XNALibrary;
@@ -28,9 +29,17 @@ namespace BookOfBiblets.Tests
         {
             ToMainMenu();
             MainMenuScreen menu = (MainMenuScreen)GameManager.screens.activeScreen;
-            if (!menu.scene.BookIsOpen())
-                fixture.Press(Keys.Space);
+            if (menu.scene.BookIsOpen())
+            {
+                menu.scene.CloseBook();
+                fixture.Frames(90);
+            }
+
+            // Space opens the book for the keyboard's player one, whoever played before.
+            GameManager.player.Index = PlayerIndex.Three;
+            fixture.Press(Keys.Space);
             fixture.RunUntil(() => menu.scene.BookIsOpen(), 5);
+            Assert.Equal(PlayerIndex.One, GameManager.player.Index);
 
             // A pressed key is seen on one frame only.
             int selected = menu.selectedEntry;

@@ -99,7 +99,7 @@ namespace Book_of_Biblets
                 {
                     for (int i = 0; i < 4; i++)
                     {
-                        if ((i == 0 && GameManager.input.KeyPressed(Keys.Space)) || GameManager.input.ButtonPressed((PlayerIndex)i, Buttons.A))
+                        if (GameManager.input.KeyPressed(Keys.Space) || GameManager.input.ButtonPressed((PlayerIndex)i, Buttons.A))
                         {                        
                             // Whichever pad pressed A first becomes the active player for input,
                             // saving and loading.
@@ -122,6 +122,7 @@ namespace Book_of_Biblets
                             GameManager.screens.ResetScreen("ThirdChaps");
                             GameManager.screens.ResetScreen("Options");
                             GameManager.screens.ResetScreen("Other Games");
+                            break;
                         }
                     }
                 }
