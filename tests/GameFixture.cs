@@ -4,7 +4,9 @@ using System.Diagnostics;
 using System.Reflection;
 using Book_of_Biblets;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
+using XNALibrary;
 using Xunit;
 
 // The game and its screens share GameManager's statics, so the tests run one at a time.
@@ -82,6 +84,20 @@ namespace BookOfBiblets.Tests
             for (int i = 0; i < seconds * 60 && !condition(); i++)
                 Game.RunOneFrame();
             Assert.True(condition());
+        }
+
+        /// <summary>
+        /// Draws the screens as the game does (the chapter pages draw their book through a render
+        /// target of their own, then onto the back buffer) and reads the back buffer, row by row.
+        /// </summary>
+        public static Color[] Screenshot()
+        {
+            GraphicsDevice device = GameManager.graphics.GraphicsDevice;
+            device.Clear(Color.Black);
+            GameManager.screens.Draw(GameManager.spriteBatch, GameManager.primitiveBatch, new GameTime());
+            Color[] pixels = new Color[1280 * 720];
+            device.GetBackBufferData(pixels);
+            return pixels;
         }
 
         public void Dispose()

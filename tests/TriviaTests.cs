@@ -21,6 +21,7 @@ namespace BookOfBiblets.Tests
         private static readonly FieldInfo Alpha = typeof(TriviaScreenBase).GetField("alpha", Hidden);
         private static readonly FieldInfo Questions = typeof(TriviaScreenBase).GetField("trivia", Hidden);
         private static readonly FieldInfo Score = typeof(TriviaScreenBase).GetField("score", Hidden);
+        private static readonly FieldInfo Flash = typeof(TriviaScreenBase).GetField("flash", Hidden);
 
         private static readonly Type[] Rounds = { typeof(TriviaScreen1), typeof(TriviaScreen2), typeof(TriviaScreen3),
             typeof(TriviaScreen4), typeof(TriviaScreen5), typeof(TriviaScreen6), typeof(TriviaScreen7) };
@@ -79,6 +80,16 @@ namespace BookOfBiblets.Tests
                     fixture.Press(Keys.A);
                     fixture.RunUntil(() => Rounds[round - 1].IsInstanceOfType(Active) && Active.currentScreenState == Screen.ScreenState.Active, 20);
                     TriviaScreenBase trivia = (TriviaScreenBase)Active;
+
+                    // The light sweep shows on the scroll, and not on the paper beside it.
+                    Sprite flash = (Sprite)Flash.GetValue(trivia);
+                    flash.Position = new Vector2(-400, 360);
+                    Color[] before = GameFixture.Screenshot();
+                    flash.Position = new Vector2(200, 360);
+                    Color[] during = GameFixture.Screenshot();
+                    flash.Position = new Vector2(-400, 360);
+                    Assert.Equal(before[360 * 1280 + 60], during[360 * 1280 + 60]);
+                    Assert.NotEqual(before[620 * 1280 + 300], during[620 * 1280 + 300]);
 
                     // The round's own pause key opens its page's pause popup, and A resumes.
                     fixture.Press(round == 4 || round == 5 ? Keys.Escape : Keys.Back);

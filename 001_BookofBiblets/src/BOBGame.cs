@@ -47,6 +47,8 @@ namespace Book_of_Biblets
             graphics.PreferredBackBufferHeight = 720;
 
             graphics.PreferMultiSampling = true;
+            // The trivia scrolls mask their light sweep with the stencil buffer.
+            graphics.PreferredDepthStencilFormat = DepthFormat.Depth24Stencil8;
 
             Content.RootDirectory = "Content";
 

@@ -441,7 +441,7 @@ namespace Book_of_Biblets
 			DepthStencilState stickleftmanColor = new DepthStencilState()
 			{
 				StencilEnable = true,
-				StencilFunction = CompareFunction.Always,
+				StencilFunction = CompareFunction.Equal,
 				ReferenceStencil = 1,
 				DepthBufferEnable = true,
 			};
@@ -449,7 +449,8 @@ namespace Book_of_Biblets
 			DepthStencilState stickleftman = new DepthStencilState()
 			{
 				StencilEnable = true,
-				StencilFunction = CompareFunction.NotEqual,
+				StencilFunction = CompareFunction.Always,
+				StencilPass = StencilOperation.Replace,
 				ReferenceStencil = 1,
 				DepthBufferEnable = true,
 			};
