@@ -86,7 +86,7 @@ namespace BookOfBiblets.Tests
 
         static Camera2D Camera(Screen page)
         {
-            return page is FirstChapterScreen ? ((FirstChapterScreen)page).picZoom : ((SecondChapterScreen)page).picZoom;
+            return ((dynamic)page).picZoom;
         }
 
         /// <summary>
@@ -136,17 +136,12 @@ namespace BookOfBiblets.Tests
         }
 
         /// <summary>
-        /// Draws the screens as the game does (the chapter pages draw their book through a render
-        /// target of their own, then onto the back buffer) and counts the stars at the given points
-        /// of the row at y: they are drawn red over the grey popup or the paper page.
+        /// Counts the stars at the given points of the row at y: they are drawn red over the grey
+        /// popup or the paper page.
         /// </summary>
         static int Count(int y, params int[] xs)
         {
-            GraphicsDevice device = GameManager.graphics.GraphicsDevice;
-            device.Clear(Color.Black);
-            GameManager.screens.Draw(GameManager.spriteBatch, GameManager.primitiveBatch, new GameTime());
-            Color[] pixels = new Color[1280 * 720];
-            device.GetBackBufferData(pixels);
+            Color[] pixels = GameFixture.Screenshot();
             return xs.Count(x => pixels[y * 1280 + x].R > pixels[y * 1280 + x].G + 30);
         }
 
@@ -264,6 +259,9 @@ namespace BookOfBiblets.Tests
         public void KeepYourFireBurningIsWonWhenTheFireReachesItsPlace()
         {
             Open("SecondChaps", 8, "Esau");
+            // The board is drawn inside the frame; the paper shows around it.
+            Color[] shot = GameFixture.Screenshot();
+            Assert.NotEqual(shot[100 * 1280 + 640], shot[360 * 1280 + 60]);
             // 75 moves, then A to go on: two stars, as the page gives fewer than 100 and not fewer
             // than 75.
             Type(FireKeys + "A");
@@ -271,17 +269,20 @@ namespace BookOfBiblets.Tests
             Assert.Equal(75, GameManager.data.EsauMoves);
         }
 
-        [Fact]
-        public void TheMazesPauseOpensAndExitsWithStartAsItsPromptSays()
+        [Theory]
+        [InlineData("SecondChaps", 5, "Abrams", "TOOWInstruct")]
+        [InlineData("ThirdChaps", 2, "Jacobs", "JLInstruct")]
+        [InlineData("ThirdChaps", 1, "Trivia7", "Pause3")]
+        public void APauseOpensAndExitsWithStartAsItsPromptSays(string page, int entry, string game, string pause)
         {
             using (VirtualPad pad = new VirtualPad())
             {
                 GameManager.player.Index = PlayerIndex.One;
-                Open("SecondChaps", 5, "Abrams");
+                Open(page, entry, game);
                 pad.Press(fixture, VirtualPad.Start);
-                fixture.RunUntil(() => Active("TOOWInstruct"), 5);
+                fixture.RunUntil(() => Active(pause), 5);
                 pad.Press(fixture, VirtualPad.Start);
-                Back("SecondChaps");
+                Back(page);
             }
         }
 
@@ -362,6 +363,14 @@ namespace BookOfBiblets.Tests
             Assert.True(catches(596, 493) && catches(680, 512));
             Assert.False(catches(595, 500) || catches(681, 500) || catches(640, 492) || catches(640, 513));
             Assert.Equal(new[] { 5, 10, 25 }, new[] { 0, 1, 2 }.Select(type => new Star(type, Vector2.Zero, 0).ReturnPoints()));
+
+            // A star's outline falls with it: after a second at 125 px a second it meets what is
+            // where it is drawn, and no longer what is at the top left.
+            Star star = new Star(0, new Vector2(640, 100), 125);
+            star.LoadContent(GameManager.content);
+            star.Drop(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1)));
+            Assert.True(star.CheckForCollision(new Polygon2D(new Vector2(630, 215), new Vector2(650, 235))));
+            Assert.False(star.CheckForCollision(new Polygon2D(Vector2.Zero, new Vector2(50, 50))));
         }
 
         [Fact]

@@ -203,8 +203,8 @@ namespace Book_of_Biblets
 
             GameManager.graphics.GraphicsDevice.RasterizerState = scissorState;
 
-            // The scissor test keeps all drawing in this pass inside the 1022×575 area that starts
-            // at (128, 72).
+            // The scissor test keeps the drawing in the batch given scissorState inside the
+            // 1022×575 area that starts at (128, 72).
             GameManager.graphics.GraphicsDevice.ScissorRectangle = new Rectangle(128, 72, 1022, 575);
 
             // draw the background first
@@ -217,7 +217,7 @@ namespace Book_of_Biblets
             spriteBatch.End();
 
             // Draw the text
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, scissorState);
 
             background.Draw(spriteBatch, new Vector2(640,360), Color.White);
 

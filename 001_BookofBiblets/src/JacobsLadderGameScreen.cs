@@ -221,8 +221,8 @@ namespace Book_of_Biblets
             if (currentScreenState != ScreenState.Active)
                 return;
             #region get sprite input goes here
-            // Back opens the pause and instructions screen over this one.
-            if (GameManager.input.KeyPressed(Keys.Back) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.Back))
+            // Back (Start on a pad) opens the pause and instructions screen over this one.
+            if (GameManager.input.KeyPressed(Keys.Back) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.Start))
                 GameManager.screens.SwapScreen(myName, "JLInstruct");
 
             foreach (Character ba in angels)

@@ -75,7 +75,9 @@ namespace Book_of_Biblets
 
         public bool CheckForCollision(Polygon2D poly)
         {
-            if (Collision.PolygonCollision(poly, collisionPoly))
+            // collisionPoly is in the image's own pixels, so it is tested where the image is drawn.
+            Vector2 corner = position - image.Origin;
+            if (Collision.PolygonCollision(poly, new Polygon2D(corner + collisionPoly.min, corner + collisionPoly.max)))
                 return true;
             return false;
         }

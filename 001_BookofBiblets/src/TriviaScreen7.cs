@@ -523,8 +523,9 @@ namespace Book_of_Biblets
 			if (currentScreenState == ScreenState.Active)
 			{
 
-				// Back opens the pause screen, then base input still runs in the same frame.
-				if (GameManager.input.KeyPressed(Keys.Back) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.Back))
+				// Back (Start on a pad) opens the pause screen, then base input still runs in the
+				// same frame.
+				if (GameManager.input.KeyPressed(Keys.Back) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.Start))
 					GameManager.screens.SwapScreen(myName, "Pause3");
 
 				base.HandleInput();
