@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Book_of_Biblets;
 using FarseerPhysics.Dynamics;
+using FarseerPhysics.Factories;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
@@ -156,6 +157,25 @@ namespace BookOfBiblets.Tests
                     Assert.Equal(1, Saved().TowerMoves);
                 }
             });
+        }
+
+        /// <summary>
+        /// An egg bursting beside a wall pushes what is near it but leaves the wall's tag, so the
+        /// next egg still passes through the wall.
+        /// </summary>
+        [Fact]
+        public void AnEggBurstingBesideAWallLeavesItAWall()
+        {
+            World world = new World(new Vector2(0, 3));
+            Fixture wall = FixtureFactory.AttachRectangle(1.2f, 5.7f, 1, Vector2.Zero, BodyFactory.CreateBody(world, new Vector2(0.6f, 3.6f)));
+            wall.UserData = "Wall";
+            Fixture brick = FixtureFactory.AttachRectangle(0.5f, 0.3f, 1, Vector2.Zero, BodyFactory.CreateBody(world, new Vector2(2.5f, 4.5f)));
+            Egg first = new Egg(world, new Vector2(250, 400), Vector2.Zero), next = new Egg(world, new Vector2(250, 100), Vector2.Zero);
+
+            Assert.True(first.OnCollision(brick, brick, null));
+            Assert.IsType<float>(brick.UserData);
+            Assert.Equal("Wall", wall.UserData);
+            Assert.False(next.OnCollision(wall, brick, null));
         }
 
         [Fact]

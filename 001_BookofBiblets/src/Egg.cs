@@ -87,9 +87,10 @@ namespace Book_of_Biblets
                         {
                             v *= 3;
                             fixture.Body.ApplyLinearImpulse(ref v);
-                            // This replaces whatever tag the fixture already had, including string
-                            // tags such as "Egg" or "Wall".
-                            fixture.UserData = v.Length();
+                            // This replaces whatever tag the fixture already had, such as "Egg",
+                            // except a wall's, so later eggs still pass through the walls.
+                            if (!(fixture.UserData is string && (string)fixture.UserData == "Wall"))
+                                fixture.UserData = v.Length();
                         }
                         return true;
                     }, ref aabb);
