@@ -82,7 +82,11 @@ namespace XNALibrary
         {
             // Songs are not kept in playingSounds, so Update, StopAllSounds and PauseAllSounds
             // never touch them.
-            if (currentSong != null) currentSong.Stop(false);
+            if (currentSong != null)
+            {
+                currentSong.Stop(false);
+                currentSong.Dispose();
+            }
 
             SoundCue newSong = new SoundCue(songName);
             newSong.LoadSound(soundBank);
@@ -276,7 +280,7 @@ namespace XNALibrary
 
         public void SoundVolumeAll(string catName, float volume)
         {
-            engine.GetCategory("Default").SetVolume(volume);
+            engine.GetCategory(catName).SetVolume(volume);
         }
 
 

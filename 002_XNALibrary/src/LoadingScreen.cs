@@ -45,12 +45,18 @@ namespace XNALibrary
             // begin the background thread
             backgroundThread.Start();
 
-            // The next screen loads on this thread while the worker updates this screen.
-            GameManager.screens.ReplaceScreen(assetName, assetName, screenToLoad);
-            GameManager.screens.LoadScreen(assetName);
-
-            // Wait until the thread finishes
-            backgroundThreadFinish.Set();
+            // The next screen loads on this thread while the worker updates this screen. The
+            // worker is stopped even when the load throws.
+            try
+            {
+                GameManager.screens.ReplaceScreen(assetName, assetName, screenToLoad);
+                GameManager.screens.LoadScreen(assetName);
+            }
+            finally
+            {
+                // Wait until the thread finishes
+                backgroundThreadFinish.Set();
+            }
             // Join after Set so the worker's last Update finishes before the screens are
             // swapped.
             backgroundThread.Join();
@@ -85,7 +91,9 @@ namespace XNALibrary
             // 330,000 ticks = 33 ms.
             TimeSpan delta = TimeSpan.FromTicks(deltaTime * TimeSpan.TicksPerSecond / Diagnostics.Stopwatch.Frequency);
 
-            return new GameTime(loadStartTime.TotalGameTime + delta, delta);
+            // The total runs on from the start of the load.
+            loadStartTime.TotalGameTime += delta;
+            return new GameTime(loadStartTime.TotalGameTime, delta);
         }
 
         /// <summary>

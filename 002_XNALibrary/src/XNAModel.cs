@@ -116,9 +116,9 @@ namespace XNALibrary
                         effect.AmbientLightColor = new Vector3(1, 1, 1);
                         effect.Projection = projection;
                         effect.View = view;
-                        // Translation is applied before scale, so the offset is scaled too; e.g.
-                        // position (2,0,0) with scale 3 places the model at (6,0,0).
-                        effect.World = Matrix.CreateTranslation(position) * Matrix.CreateScale(scale);
+                        // Scale is applied before translation, so the model sits at Position
+                        // whatever its scale.
+                        effect.World = Matrix.CreateScale(scale) * Matrix.CreateTranslation(position);
                     }
 
                     mesh.Draw();
@@ -139,26 +139,29 @@ namespace XNALibrary
                 // Render the skinned mesh.
                 foreach (ModelMesh mesh in currModel.Meshes)
                 {
+                    // The parts' own effects are put back after the draw, so the plain Draw and
+                    // GrabTextureForEffect still find their SkinnedEffects.
+                    Effect[] own = new Effect[mesh.MeshParts.Count];
                     foreach (ModelMeshPart part in mesh.MeshParts)
                     {
                         effect.Parameters["Bones"].SetValue(bones);
-                        effect.Parameters["World"].SetValue(Matrix.CreateTranslation(position) * Matrix.CreateScale(scale));
+                        effect.Parameters["World"].SetValue(Matrix.CreateScale(scale) * Matrix.CreateTranslation(position));
                         effect.Parameters["Projection"].SetValue(projection);
                         effect.Parameters["View"].SetValue(view);
-                        // The assignment stays on the shared Model after this call, so later draws
-                        // and GrabTextureForEffect see this effect.
+                        own[mesh.MeshParts.IndexOf(part)] = part.Effect;
                         part.Effect = effect;
                     }
 
                     mesh.Draw();
+                    for (int i = 0; i < own.Length; i++)
+                        mesh.MeshParts[i].Effect = own[i];
                 }
             }
         }
 
         public Texture2D GrabTextureForEffect(ModelMeshPart meshPart)
         {
-            // Expects the part's effect to be a SkinnedEffect; after Draw with a custom effect the
-            // cast gives null.
+            // Expects the part's effect to be a SkinnedEffect.
             return (meshPart.Effect as SkinnedEffect).Texture;
         }
     }
