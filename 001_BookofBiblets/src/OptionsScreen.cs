@@ -118,9 +118,9 @@ namespace Book_of_Biblets
             if (currentScreenState != ScreenState.Active)
                 return;
 
-            // Both the fade-out and the zoom guard this, so a second press mid-transition is
+            // The fade-outs and the zoom guard this, so a second press mid-transition is
             // ignored.
-            if ((GameManager.input.KeyPressed(Keys.B) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.B)) && !swapping && !zooming)
+            if ((GameManager.input.KeyPressed(Keys.B) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.B)) && !swapping && !swappingBack && !zooming)
             {
                 swappingBack = true;
                 swapTo = "MainMenu";
@@ -131,7 +131,7 @@ namespace Book_of_Biblets
                     GameManager.devices.SaveGame(GameManager.data, "BOBCreation", GameManager.player.Gamertag(GameManager.player.Index));
             }
 
-            if ((GameManager.input.KeyPressed(Keys.A) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A)) && !swapping && !zooming)
+            if ((GameManager.input.KeyPressed(Keys.A) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A)) && !swapping && !swappingBack && !zooming)
             {
                 switch(selectedEntry)
                 {

@@ -308,9 +308,10 @@ namespace Book_of_Biblets
                 Rectangle scissor = GameManager.graphics.GraphicsDevice.ScissorRectangle = new Rectangle(128, 72, 1022, 575);
                 // A brick is knocked out once its centre, truncated to whole pixels, leaves the
                 // visible play area. That area spans x 128 to 1149 and y 72 to 646. CheckWin
-                // counts a brick as gone only when it is no longer in the bricks list.
+                // counts a brick as gone only when it is no longer in the bricks list; Die takes it
+                // out, so the next brick moves into slot i.
                 if (!scissor.Contains(new Point((int)bricks[i].Position.X, (int)bricks[i].Position.Y)))
-                    bricks[i].Die();
+                    bricks[i--].Die();
             }
 
             // The physics step is capped at 1/30 s so a long frame cannot make bodies tunnel or

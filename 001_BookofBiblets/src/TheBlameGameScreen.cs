@@ -436,7 +436,7 @@ namespace Book_of_Biblets
                 new Keyframe(TimeSpan.FromSeconds(69), 1),
                 new Keyframe(TimeSpan.FromSeconds(70.5), 0));
             textAnimation.AddOpacityKey("19", new Keyframe(TimeSpan.Zero, 0),
-                new Keyframe(TimeSpan.FromSeconds(70), 0),
+                new Keyframe(TimeSpan.FromSeconds(71), 0),
                 new Keyframe(TimeSpan.FromSeconds(72.5), 1),
                 new Keyframe(TimeSpan.FromSeconds(74), 0));
             textAnimation.AddOpacityKey("20", new Keyframe(TimeSpan.Zero, 0),
@@ -1453,6 +1453,7 @@ namespace Book_of_Biblets
                 #region Other BG Sprites
                 sun.Draw(spriteBatch, new Vector2(330, 140), new Color(200, 200, 200) * TransitionPosition);
                 treeOfKnowledge.Draw(spriteBatch, new Vector2(655, 320), Color.White * TransitionPosition);
+                apples.Draw(spriteBatch, Color.White * TransitionPosition);
                 singleApple.Draw(spriteBatch, Color.White * TransitionPosition);
                 #endregion
             spriteBatch.End();
