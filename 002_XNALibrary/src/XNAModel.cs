@@ -1,6 +1,7 @@
 namespace XNALibrary
 {
     using System.Collections.Generic;
+    using System.Linq;
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Content;
     using Microsoft.Xna.Framework.Graphics;
@@ -141,14 +142,13 @@ namespace XNALibrary
                 {
                     // The parts' own effects are put back after the draw, so the plain Draw and
                     // GrabTextureForEffect still find their SkinnedEffects.
-                    Effect[] own = new Effect[mesh.MeshParts.Count];
+                    Effect[] own = mesh.MeshParts.Select(p => p.Effect).ToArray();
                     foreach (ModelMeshPart part in mesh.MeshParts)
                     {
                         effect.Parameters["Bones"].SetValue(bones);
                         effect.Parameters["World"].SetValue(Matrix.CreateScale(scale) * Matrix.CreateTranslation(position));
                         effect.Parameters["Projection"].SetValue(projection);
                         effect.Parameters["View"].SetValue(view);
-                        own[mesh.MeshParts.IndexOf(part)] = part.Effect;
                         part.Effect = effect;
                     }
 
