@@ -4,7 +4,6 @@ using System.Reflection;
 using Book_of_Biblets;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
-using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using XNALibrary;
 using Xunit;
@@ -171,7 +170,6 @@ namespace BookOfBiblets.Tests
         {
             MenuTests.RunUntilActive(fixture, "MainMenu", 10);
             Sprite overlay = null;
-            RenderTarget2D target = new RenderTarget2D(GameManager.graphics.GraphicsDevice, 1280, 720);
             try
             {
                 foreach (int[] run in new[] { new[] { 0, 1 }, new[] { 4, 5 }, new[] { 7, 8 } })
@@ -182,12 +180,7 @@ namespace BookOfBiblets.Tests
                     overlay = (Sprite)stars.GetType().GetField("starOverlay", Hidden).GetValue(stars);
                     overlay.LoadContent(GameManager.content, "Misc//Blank");
 
-                    GameManager.graphics.GraphicsDevice.SetRenderTarget(target);
-                    GameManager.graphics.GraphicsDevice.Clear(Color.Black);
-                    stars.Draw(GameManager.spriteBatch, GameManager.primitiveBatch);
-                    GameManager.graphics.GraphicsDevice.SetRenderTarget(null);
-                    Color[] pixels = new Color[1280 * 720];
-                    target.GetData(pixels);
+                    Color[] pixels = GameFixture.Screenshot();
 
                     for (int row = 0; row < 2; row++)
                     {
@@ -206,7 +199,6 @@ namespace BookOfBiblets.Tests
             {
                 if (overlay != null)
                     overlay.LoadContent(GameManager.content, "Misc//stars");
-                target.Dispose();
                 GameManager.screens.SwapScreen(Active.myName, "MainMenu");
                 MenuTests.RunUntilActive(fixture, "MainMenu", 5);
             }
