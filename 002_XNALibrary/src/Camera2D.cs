@@ -142,7 +142,7 @@ namespace XNALibrary
 
             // The projection is rebuilt from the back-buffer size every update, so size changes
             // take effect on the next call.
-            projection = Matrix.CreateOrthographic((float)GameManager.graphics.PreferredBackBufferWidth, (float)GameManager.graphics.PreferredBackBufferHeight, -1000, 1000);
+            projection = Matrix.CreateOrthographic(GameManager.graphics.PreferredBackBufferWidth, GameManager.graphics.PreferredBackBufferHeight, -1000, 1000);
             // Order is translate to camera position, scale, rotate, then move to the screen
             // centre, so zoom and rotation pivot on the camera position and that point is drawn at
             // the screen centre. Transform builds the same matrix but does not store it.
@@ -158,13 +158,12 @@ namespace XNALibrary
             if (currState == ZoomStates.zoomingPoint)
             {
                 zoomTimePassed += gameTime.ElapsedGameTime;
-                float x = 0f;
                 // Zoom is zoomStart / Lerp(1, zoomStart/zoomEnd, t), so it equals zoomStart at t=0
                 // and zoomEnd at t=1. Lerping the reciprocal instead of the zoom itself makes each
-                // step change apparent size by a steadier ratio. Example: zoom 1 to 4 gives x from
-                // 1 to 0.25; at half time x is 0.625 and zoom is 1.6.
-                x = MathHelper.Lerp(1, zoomInverse, (float)zoomTimePassed.TotalSeconds / (float)zoomTime.TotalSeconds);
-                zoom = zoomStart / x;
+                // step change apparent size by a steadier ratio. Example: zoom 1 to 4 gives zoomRatio
+                // from 1 to 0.25; at half time it is 0.625 and zoom is 1.6.
+                float zoomRatio = MathHelper.Lerp(1, zoomInverse, (float)zoomTimePassed.TotalSeconds / (float)zoomTime.TotalSeconds);
+                zoom = zoomStart / zoomRatio;
 
                 position = new Vector2(MathHelper.Lerp(positionStart.X, positionEnd.X, (float)zoomTimePassed.TotalSeconds / (float)zoomTime.TotalSeconds),
                     MathHelper.Lerp(positionStart.Y, positionEnd.Y, (float)zoomTimePassed.TotalSeconds / (float)zoomTime.TotalSeconds));
@@ -188,9 +187,8 @@ namespace XNALibrary
             if (currState == ZoomStates.zoomingRect)
             {
                 zoomTimePassed += gameTime.ElapsedGameTime;
-                float x = 0f;
-                x = MathHelper.Lerp(1, zoomInverse, (float)zoomTimePassed.TotalSeconds / (float)zoomTime.TotalSeconds);
-                zoom = zoomStart / x;
+                float zoomRatio = MathHelper.Lerp(1, zoomInverse, (float)zoomTimePassed.TotalSeconds / (float)zoomTime.TotalSeconds);
+                zoom = zoomStart / zoomRatio;
 
                 position = new Vector2(MathHelper.Lerp(positionStart.X, positionEnd.X, (float)zoomTimePassed.TotalSeconds / (float)zoomTime.TotalSeconds),
                     MathHelper.Lerp(positionStart.Y, positionEnd.Y, (float)zoomTimePassed.TotalSeconds / (float)zoomTime.TotalSeconds));
@@ -214,11 +212,10 @@ namespace XNALibrary
                 // levels. It must be like an exponential. I don't
                 // really understand how it works, but if you change anything, the zoom
                 // breaks.
-                float x = 0f;
                 // A zero zoomTime makes t infinite or NaN on the first frame, and the values
                 // computed from it are then left in place when the state returns to normal.
-                x = MathHelper.Lerp(1, zoomInverse, (float)zoomTimePassed.TotalSeconds / (float)zoomTime.TotalSeconds);
-                zoom = zoomStart / x;
+                float zoomRatio = MathHelper.Lerp(1, zoomInverse, (float)zoomTimePassed.TotalSeconds / (float)zoomTime.TotalSeconds);
+                zoom = zoomStart / zoomRatio;
 
                 if (zoomTimePassed >= zoomTime)
                 {
@@ -239,25 +236,25 @@ namespace XNALibrary
         /// default screen height!
         /// </summary>
         /// <param name="zoomRect">The rectangle to zoom into</param>
-        /// <param name="zoomTime">How fast to zoom in, in seconds.</param>
+        /// <param name="zoomTime">How long the zoom takes.</param>
         public void ZoomInto(Rectangle zoomRect, TimeSpan zoomTime)
         {
             //find out the larger of the widths and heights of the rectangle
             //this ensures the whole rect is zoomed to!
-            int p = 0;
+            int longerSide = 0;
             // Only the longer side sets the zoom, and it is compared to the screen height or width
             // to match, so a rect whose proportions differ from the screen's is fitted on one axis
             // only.
             if (zoomRect.Width <= zoomRect.Height)
-                p = zoomRect.Height;
+                longerSide = zoomRect.Height;
             else
-                p = zoomRect.Width;
+                longerSide = zoomRect.Width;
 
             float zoomIn = 0f;
             if (zoomRect.Width <= zoomRect.Height)
-                zoomIn = GameManager.screens.screenHeight / p;
+                zoomIn = GameManager.screens.screenHeight / longerSide;
             else
-                zoomIn = GameManager.screens.screenWidth / p;
+                zoomIn = GameManager.screens.screenWidth / longerSide;
 
             //magic! the default width of the game-window divided by the rect's size is your zoom level!
 
