@@ -12,14 +12,14 @@ namespace XNALibrary
     using Diagnostics = System.Diagnostics;
 
     /// <summary>
-    /// Screen that keeps updating and drawing on a background thread while Load builds the next
-    /// screen on the calling thread.
+    /// Screen that keeps updating on a background thread while Load builds the next screen on the
+    /// calling thread.
     /// </summary>
     public class LoadingScreen : Screen
     {
         private Threading.Thread backgroundThread;
         private Threading.EventWaitHandle backgroundThreadFinish;
-        private GameTime loadStartTime = new GameTime();
+        private GameTime loadGameTime = new GameTime();
         /// <summary>
         /// Created when the screen is constructed, so GameManager.graphics must already have a
         /// device by then.
@@ -36,11 +36,11 @@ namespace XNALibrary
             backgroundThreadFinish = new Threading.ManualResetEvent(false);
         }
 
-        public virtual void Load(string assetName, Screen screenToLoad)
+        public virtual void Load(string screenName, Screen screenToLoad)
         {
             // OpenGL draws only on the thread that owns its context, so the loading screen is
             // drawn here, once, before the load; the worker only updates it.
-            DrawThreaded(GameManager.spriteBatch, GameManager.primitiveBatch, loadStartTime);
+            DrawThreaded(GameManager.spriteBatch, GameManager.primitiveBatch, loadGameTime);
 
             // begin the background thread
             backgroundThread.Start();
@@ -49,12 +49,12 @@ namespace XNALibrary
             // worker is stopped even when the load throws.
             try
             {
-                GameManager.screens.ReplaceScreen(assetName, assetName, screenToLoad);
-                GameManager.screens.LoadScreen(assetName);
+                GameManager.screens.ReplaceScreen(screenName, screenName, screenToLoad);
+                GameManager.screens.LoadScreen(screenName);
             }
             finally
             {
-                // Wait until the thread finishes
+                // Tell the worker to stop
                 backgroundThreadFinish.Set();
             }
             // Join after Set so the worker's last Update finishes before the screens are
@@ -62,7 +62,7 @@ namespace XNALibrary
             backgroundThread.Join();
 
             // Swap in the loaded screen
-            GameManager.screens.SwapScreen(myName, assetName);
+            GameManager.screens.SwapScreen(myName, screenName);
         }
 
         private void BackgroundWorkerThread()
@@ -82,9 +82,9 @@ namespace XNALibrary
 
         private GameTime GetGameTime(ref long lastTime)
         {
-            long tmpTime = Diagnostics.Stopwatch.GetTimestamp();
-            long deltaTime = tmpTime - lastTime;
-            lastTime = tmpTime;
+            long now = Diagnostics.Stopwatch.GetTimestamp();
+            long deltaTime = now - lastTime;
+            lastTime = now;
 
             // Converts Stopwatch ticks to TimeSpan ticks, multiplying first to keep precision;
             // e.g. Frequency 3,000,000 and delta 99,000 gives 99,000 * 10,000,000 / 3,000,000 =
@@ -92,8 +92,8 @@ namespace XNALibrary
             TimeSpan delta = TimeSpan.FromTicks(deltaTime * TimeSpan.TicksPerSecond / Diagnostics.Stopwatch.Frequency);
 
             // The total runs on from the start of the load.
-            loadStartTime.TotalGameTime += delta;
-            return new GameTime(loadStartTime.TotalGameTime, delta);
+            loadGameTime.TotalGameTime += delta;
+            return new GameTime(loadGameTime.TotalGameTime, delta);
         }
 
         /// <summary>

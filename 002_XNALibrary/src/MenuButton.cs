@@ -64,27 +64,27 @@ namespace XNALibrary
 
         public void Update(GameTime gameTime)
         {
-            Vector2 loc = new Vector2(x, y);
-            Vector2 pos = new Vector2(x + width, y + height);
+            Vector2 topLeft = new Vector2(x, y);
+            Vector2 bottomRight = new Vector2(x + width, y + height);
 
             // Without a matrix the box is reset to the original rectangle.
-            collisionBox = new Rectangle((int) loc.X, (int) loc.Y,
-                (int) pos.X - (int) loc.X, (int) pos.Y - (int) loc.Y);
+            collisionBox = new Rectangle((int) topLeft.X, (int) topLeft.Y,
+                (int) bottomRight.X - (int) topLeft.X, (int) bottomRight.Y - (int) topLeft.Y);
         }
 
         public void Update(GameTime gameTime, Matrix matrix)
         {
-            Vector2 loc = new Vector2(x, y);
-            Vector2 pos = new Vector2(x + width, y + height);
+            Vector2 topLeft = new Vector2(x, y);
+            Vector2 bottomRight = new Vector2(x + width, y + height);
 
             // Only two corners are transformed; e.g. scale 2 plus translation (10,0) turns box
             // (5,5,20,10) into (20,10,40,20).
-            loc = Vector2.Transform(loc, matrix);
-            pos = Vector2.Transform(pos, matrix);
+            topLeft = Vector2.Transform(topLeft, matrix);
+            bottomRight = Vector2.Transform(bottomRight, matrix);
 
             // Each coordinate is truncated to int before the size is computed.
-            collisionBox = new Rectangle((int)loc.X, (int)loc.Y,
-                (int)pos.X - (int)loc.X, (int)pos.Y - (int)loc.Y);
+            collisionBox = new Rectangle((int)topLeft.X, (int)topLeft.Y,
+                (int)bottomRight.X - (int)topLeft.X, (int)bottomRight.Y - (int)topLeft.Y);
         }
     }
 }

@@ -55,8 +55,8 @@ namespace XNALibrary
                     return keys[0].value;
                 if (i == keys.Count - 1)
                     return keys[i].value;
-                Keyframe a = keys[i], b = keys[i + 1];
-                return Vector4.Lerp(a.value, b.value, (float)((t - a.time).Ticks / (double)(b.time - a.time).Ticks));
+                Keyframe before = keys[i], after = keys[i + 1];
+                return Vector4.Lerp(before.value, after.value, (float)((t - before.time).Ticks / (double)(after.time - before.time).Ticks));
             }
         }
 

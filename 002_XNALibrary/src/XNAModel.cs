@@ -44,10 +44,10 @@ namespace XNALibrary
         /// </summary>
         public void AddModel(string modelName, string fileName, ContentManager content)
         {
-            Model tmp = content.Load<Model>(fileName);
-            models.Add(modelName, tmp);
+            Model model = content.Load<Model>(fileName);
+            models.Add(modelName, model);
 
-            currModel = tmp;
+            currModel = model;
         }
 
         public void AddModelAnimation(string animName, ContentManager content)
@@ -66,14 +66,14 @@ namespace XNALibrary
         /// </summary>
         public void AddModelAnimation(string animName, string fileName, ContentManager content, float speed)
         {
-            Model tmp = content.Load<Model>(fileName);
-            ModelAnimation tmpAnim = tmp.Tag as ModelAnimation;
-            tmpAnim.Initialize(0.0f);
-            tmpAnim.Speed = speed;
-            animations.Add(animName, tmpAnim);
+            Model model = content.Load<Model>(fileName);
+            ModelAnimation animation = model.Tag as ModelAnimation;
+            animation.Initialize(0.0f);
+            animation.Speed = speed;
+            animations.Add(animName, animation);
 
             // The newest animation becomes current, like AddModel does for models.
-            currAnim = tmpAnim;
+            currAnim = animation;
         }
 
         /// <summary>
