@@ -28,7 +28,7 @@ namespace Book_of_Biblets
 
         #region Storyboards and Variables
 
-        private SpriteStoryBoard skyAnimation, textAnimation, girlTalkAnimation, bathroomAnimation, thereYetAnimation, alterAnimation;
+        private SpriteStoryBoard skyAnimation, textAnimation, girlTalkAnimation, bathroomAnimation, thereYetAnimation, altarAnimation;
 
         RasterizerState scissorState;
 
@@ -71,7 +71,7 @@ namespace Book_of_Biblets
         Sprite sign = new Sprite("AreWeThereYet//sign");
         Sprite tree = new Sprite("AreWeThereYet//tree 4");
         Sprite tent = new Sprite("AreWeThereYet//tent");
-        Sprite alter = new Sprite("AreWeThereYet//altar");
+        Sprite altar = new Sprite("AreWeThereYet//altar");
         Sprite river = new Sprite("AreWeThereYet//river");
         Sprite extension = new Sprite("AreWeThereYet//desert extension");
         Sprite tents = new Sprite("AreWeThereYet//tent sprites", 7, 1, 1280, 200, 7, 0);
@@ -196,7 +196,7 @@ namespace Book_of_Biblets
             boysWrestling.AddEventKey(TimeSpan.FromSeconds(1.2), new StoryBoardHandler(BrotherStumble));
             boysWrestling.AddEventKey(TimeSpan.FromSeconds(2.1), new StoryBoardHandler(WalkTowardsPuncher));
             boysWrestling.AddEventKey(TimeSpan.FromSeconds(2.7), new StoryBoardHandler(PunchPuncher));
-            boysWrestling.AddEventKey(TimeSpan.FromSeconds(2.9), new StoryBoardHandler(PucherStumble));
+            boysWrestling.AddEventKey(TimeSpan.FromSeconds(2.9), new StoryBoardHandler(PuncherStumble));
             boysWrestling.AddEventKey(TimeSpan.FromSeconds(3.8), new StoryBoardHandler(PuncherWalksBack));
             boysWrestling.Start();
 
@@ -410,10 +410,10 @@ namespace Book_of_Biblets
 
             textAnimation.Start();
 
-            alterAnimation = new SpriteStoryBoard(alter);
-            // The altar fades in over 4.5 s and is started only when the group reaches the second
-            // stop.
-            alterAnimation.AddOpacityKey(new Keyframe(TimeSpan.Zero, 0), new Keyframe(TimeSpan.FromSeconds(4.5), 1));
+            altarAnimation = new SpriteStoryBoard(altar);
+            // The altar fades in over 4.5 s and is started by the A press that sends the group to the
+            // second stop.
+            altarAnimation.AddOpacityKey(new Keyframe(TimeSpan.Zero, 0), new Keyframe(TimeSpan.FromSeconds(4.5), 1));
 
             // These times share the text timeline, because SetAllAnimations moves this board
             // together with textAnimation. Egypt at 35 s therefore fires on the way from page 10's
@@ -423,8 +423,6 @@ namespace Book_of_Biblets
             egyptAnimation.AddEventKey(TimeSpan.FromSeconds(56.5), new StoryBoardHandler(ChooseLand));
             egyptAnimation.AddEventKey(TimeSpan.FromSeconds(63), new StoryBoardHandler(LotGoes));
             egyptAnimation.AddEventKey(TimeSpan.FromSeconds(69), new StoryBoardHandler(TentsPopup));
-
-            //bible Initalization
 
             cam = new Camera2D(new Vector2(640, 360), 1.0f, 0.0f);
         }
@@ -488,7 +486,7 @@ namespace Book_of_Biblets
             sign.LoadContent(content);
             tree.LoadContent(content);
             tent.LoadContent(content);
-            alter.LoadContent(content);
+            altar.LoadContent(content);
             pharoahBack.LoadContent(content);
             river.LoadContent(content);
             extension.LoadContent(content);
@@ -571,8 +569,8 @@ namespace Book_of_Biblets
                         SetAllAnimations(TimeSpan.FromSeconds(1.5));
                         StartAllAnimation();
 
-                        // The donkeys start only on the first page turn; Update stops both once
-                        // the tan donkey passes x = -100.
+                        // The donkeys start walking right only on the first page turn; Egypt
+                        // stops them.
                         greyDonkey.Walk();
                         tanDonkey.Walk();
 
@@ -669,7 +667,7 @@ namespace Book_of_Biblets
                         kidPoke.Stop();
                         boysWrestling.Stop();
 
-                        alterAnimation.Start();
+                        altarAnimation.Start();
 
                         SetAllAnimations(TimeSpan.FromSeconds(20.0));
                         StartAllAnimation();
@@ -1255,13 +1253,12 @@ namespace Book_of_Biblets
             skyAnimation.Update(gameTime);
 
             egyptAnimation.Update(gameTime);
-            alterAnimation.Update(gameTime);
+            altarAnimation.Update(gameTime);
 
             sun.Update(gameTime);
             tents.Update(gameTime);
 
-            // The donkeys walk toward decreasing x here. Stopping them past -100 keeps them from
-            // walking on off the first screen.
+            // Stops both donkeys if the tan donkey is left of x = -100; both walk right, away from it.
             if (tanDonkey.Position.X < -100)
             {
                 greyDonkey.Stop();
@@ -1371,8 +1368,8 @@ namespace Book_of_Biblets
             tree.Draw(spriteBatch, new Vector2(1777, 277), Color.White);
             tent.Draw(spriteBatch, new Vector2(3400, 350), Color.White);
 
-            alter.Draw(spriteBatch, new Vector2(2200, 350), Color.White);
-            alter.Draw(spriteBatch, new Vector2(3100, 350), Color.White);
+            altar.Draw(spriteBatch, new Vector2(2200, 350), Color.White);
+            altar.Draw(spriteBatch, new Vector2(3100, 350), Color.White);
 
             greyDonkey.Draw(spriteBatch);
             tanDonkey.Draw(spriteBatch);
@@ -1435,8 +1432,9 @@ namespace Book_of_Biblets
             // Page scheme: each text page fades in over 1.5 s to full opacity, then fades out over
             // 1.5 s, with 0.5 s between pages. For example, page "2" is 0 until 3.5 s, 1 at 5 s
             // and 0 again at 6.5 s. HandleInput stops the timeline exactly at each page's
-            // full-opacity key, and the next A press resumes from that same key. Any retiming here
-            // must keep the matching thresholds in HandleInput and SetAllAnimations in step.
+            // full-opacity key, and the next A press resumes from that same key. Any retiming of the
+            // constructor's text keys must keep the matching thresholds in HandleInput and
+            // SetAllAnimations in step.
             text19.Draw(spriteBatch, new Vector2(640, 560), Color.White);
             text20.Draw(spriteBatch, new Vector2(640, 260), Color.White);
             text21.Draw(spriteBatch, new Vector2(640, 260), Color.White);
@@ -1619,7 +1617,7 @@ namespace Book_of_Biblets
             GameManager.audio.PlaySound("Stumble");
         }
 
-        public void PucherStumble(object sender, EventArgs e)
+        public void PuncherStumble(object sender, EventArgs e)
         {
             kid1.Stumble(true);
         }
@@ -1632,7 +1630,7 @@ namespace Book_of_Biblets
         }
 
         /// <summary>
-        /// Setting the zoom state to None first keeps an unfinished ZoomInto from pulling the
+        /// Setting the zoom state to normal first keeps an unfinished ZoomInto from pulling the
         /// camera away from the position set here. This runs at 35 s, under the black fade.
         /// </summary>
         public void Egypt(object sender, EventArgs e)
@@ -1736,7 +1734,7 @@ namespace Book_of_Biblets
 
             sign.Opacity = 0;
             tarah.Opacity = 0;
-            alter.Opacity = 0;
+            altar.Opacity = 0;
             tent.Opacity = 0;
 
             sarai.Opacity = 0;

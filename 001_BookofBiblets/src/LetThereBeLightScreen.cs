@@ -137,7 +137,7 @@ namespace Book_of_Biblets
         Sprite spaceBack = new Sprite("LetThereBeLight//2 space");
         Sprite moon = new Sprite("LetThereBeLight//moon");
         /// <summary>
-        /// The sprite constructor's numeric arguments are passed to the library as they stand.
+        /// 1 row by 12 columns of 200 by 200 frames, 12 frames at 5 frames a second.
         /// </summary>
         Sprite sun = new Sprite("sun animation", 1, 12, 200, 200, 12, 5);
         Sprite earth = new Sprite("LetThereBeLight//earth", 4, 9, 446, 446, 35, 10);

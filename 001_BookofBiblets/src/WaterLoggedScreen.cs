@@ -19,8 +19,8 @@ namespace Book_of_Biblets
     public class WaterLoggedScreen : Screen
     {
         /// <summary>
-        /// Phases advance strictly in declaration order through the A-button chain in HandleInput;
-        /// each textN phase waits on caption N. end is reached after text36 and leaves the screen
+        /// Phases advance in declaration order through the A-button chain in HandleInput, text5a
+        /// aside (text5 goes on to text6); each textN phase waits on caption N. end is reached after text36 and leaves the screen
         /// on the next press.
         /// </summary>
         public enum Phases { text1, text2 ,text3, text4, text5, text5a, text6, text7, text8, text9, text10, text11, text12, text13, text14, text15, text16, text17, text18, text19, text20, text21, text22, text23, text24, text25, text26, text27, text28, text29, text30, text31, text32, text33, text34, text35, text36, end }
@@ -236,7 +236,7 @@ namespace Book_of_Biblets
             text21.Scale = new Vector2(0.8f);
             text22.Scale = new Vector2(0.8f);
             text23.Scale = new Vector2(0.8f);
-            // These captions are drawn at full scale, while the others use 0.8.
+            // From text24 on the captions are drawn at full scale; text1 to text23 use 0.8.
             text24.Scale = new Vector2(1);
             text25.Scale = new Vector2(1);
             text31.Scale = new Vector2(1);
@@ -361,7 +361,8 @@ namespace Book_of_Biblets
             text17Animation.AddOpacityKey(TimeSpan.Zero, 0f);
             // From here on the schedule is shifted. text17 starts at 61 s instead of 56 s, leaving
             // time for sawing to stop at 54 s, building to end at 56 s and the family to enter at
-            // 60 s. The Continue press after text16 jumps from 54 s straight to 62.5 s.
+            // 60 s. After the Continue press on text16 (at 54 s) the scene plays on to the text17 pause at
+            // 62.5 s.
             text17Animation.AddOpacityKey(TimeSpan.FromSeconds(61), 0f);
             text17Animation.AddOpacityKey(TimeSpan.FromSeconds(62.5), 1f);
             text17Animation.AddOpacityKey(TimeSpan.FromSeconds(64), 0f);
@@ -604,8 +605,8 @@ namespace Book_of_Biblets
                     hamWife.Opacity = 1;
                     bibletAnimation.enabled = false;
                 }));
-            // Noah is hidden before the first frame, because the float track only starts fading
-            // him in at 1.5 s.
+            // Noah is hidden before the first frame; the float track fades him in from 0 s to
+            // 1.5 s.
             noah.Opacity = 0;
             bibletAnimation.Start();
             #endregion
@@ -1594,7 +1595,7 @@ namespace Book_of_Biblets
 
             reverseClouds.Position -= new Vector2((float)gameTime.ElapsedGameTime.TotalSeconds * 13f,
                 0);
-            if (reverseClouds.Position.X < 0f - 382)
+            if (reverseClouds.Position.X < -382)
                 reverseClouds.Position = new Vector2(640, 207);
 
             lightning1.Update(gameTime);
@@ -2026,8 +2027,8 @@ namespace Book_of_Biblets
         }
         public void StartBuilding(object sender, EventArgs e)
         {
-            // The building durations differ for each son, but all come before DoneBuilding at 56
-            // s.
+            // Each son builds at his own speed (Build's argument is the arm storyboards' rate) until
+            // DoneBuilding at 56 s.
             shem.Build(7);
             shem.currDirection = Biblet.Direction.Up;
             ham.Build(4);
