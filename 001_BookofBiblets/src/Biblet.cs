@@ -224,7 +224,7 @@ namespace Book_of_Biblets
             //calculate sine
             Vector2 sine =new  Vector2(0, (float)Math.Sin((gameTime.TotalGameTime.TotalSeconds*2)))*Scale;
             //calculate offsets
-            Vector2 offsetAll = (new Vector2(0, -85.0f))*scale;
+            Vector2 offsetMouth = (new Vector2(0, -85.0f))*scale;
             Vector2 offsetLArm = new Vector2(-50, -27.0f)*scale;
             Vector2 offsetRArm = new Vector2(50, -27.0f)*scale;
             Vector2 offsetLFoot = new Vector2(-25, 267.0f)*scale;
@@ -234,7 +234,7 @@ namespace Book_of_Biblets
             // The bob is rotated with the body, so a tilted figure bobs along its own vertical
             // axis rather than the screen's.
             sine = Vector2.Transform(sine, Matrix.CreateRotationZ(rotation));
-            offsetAll = Vector2.Transform(offsetAll, Matrix.CreateRotationZ(rotation));
+            offsetMouth = Vector2.Transform(offsetMouth, Matrix.CreateRotationZ(rotation));
             offsetLArm = Vector2.Transform(offsetLArm, Matrix.CreateRotationZ(rotation));
             offsetRArm = Vector2.Transform(offsetRArm, Matrix.CreateRotationZ(rotation));
             offsetLFoot = Vector2.Transform(offsetLFoot, Matrix.CreateRotationZ(rotation));
@@ -296,14 +296,14 @@ namespace Book_of_Biblets
             }
 
             //mouth setup
-            mouthSmile.Position = position + offsetAll + sine + altitude;
+            mouthSmile.Position = position + offsetMouth + sine + altitude;
             // Mouths are 1.3 times body scale. At scale 1 that is 1.3, at 0.5 it is 0.65.
             mouthSmile.Scale = scale * 1.3f;
-            mouthShocked.Position = position + offsetAll + sine + altitude;
+            mouthShocked.Position = position + offsetMouth + sine + altitude;
             mouthShocked.Scale = scale * 1.3f;
-            mouthSad.Position = position + offsetAll + sine + altitude;
+            mouthSad.Position = position + offsetMouth + sine + altitude;
             mouthSad.Scale = scale * 1.3f;
-            mouthTalk.Position = position + offsetAll + sine + altitude;
+            mouthTalk.Position = position + offsetMouth + sine + altitude;
             mouthTalk.Scale = scale * 1.3f;
 
 
@@ -462,8 +462,8 @@ namespace Book_of_Biblets
                 if(rArmPos.Y < -20)
                 {
                     rArmPos = new Vector2(0, -20);
-                    // The activity returns to nothing right after the event, so a handler that
-                    // sets a new activity here keeps it.
+                    // The activity is set to nothing right after the event, so any activity a
+                    // handler sets here is overwritten.
                     if (rightHandRaised != null)
                         rightHandRaised(this, null);
                     currActivity = Activities.nothing;
@@ -537,11 +537,11 @@ namespace Book_of_Biblets
 
                 rFootPos = new Vector2(0, (float)Math.Sin(gameTime.TotalGameTime.TotalSeconds * (15 * walkSpeed) + 30)) * 15;
                 lFootPos = new Vector2(0, (float)Math.Sin(gameTime.TotalGameTime.TotalSeconds * (15 * walkSpeed))) * 15;
-                // dist is the fraction of the straight-line distance already covered. For example,
-                // start (0, 0), target (100, 0) and position (25, 0) give 0.25, so scale is a
-                // quarter of the way from the start scale to the end scale.
-                float dist = (position - walkStart).Length() / (walkTarget - walkStart).Length();
-                scale = Vector2.Lerp(walkScaleStart, walkScaleEnd, dist);
+                // walkProgress is the fraction of the straight-line distance already covered. For
+                // example, start (0, 0), target (100, 0) and position (25, 0) give 0.25, so scale is
+                // a quarter of the way from the start scale to the end scale.
+                float walkProgress = (position - walkStart).Length() / (walkTarget - walkStart).Length();
+                scale = Vector2.Lerp(walkScaleStart, walkScaleEnd, walkProgress);
                 
                 if (Movement.IsAtTarget(position, walkTarget, walkSpeed*scale.Length()))
                 {
@@ -729,9 +729,9 @@ namespace Book_of_Biblets
         }
 
         /// <summary>
-        /// Draw order is the layering. The shadow always comes first. Facing down, the backpack,
-        /// feet and arms go behind the body when unsleeved and in front of it when sleeved. Facing
-        /// up, the body covers the arms and the backpack is drawn over everything.
+        /// Draw order is the layering. The shadow always comes first. Facing down, the backpack and
+        /// feet are behind the body, and the arms go behind it when unsleeved and in front of it
+        /// when sleeved. Facing up, the body covers the arms and the backpack is drawn over everything.
         /// </summary>
         public void Draw(SpriteBatch batch)
         {
@@ -988,7 +988,7 @@ namespace Book_of_Biblets
         /// </summary>
         public void EatApple(bool leftOrRight)
         {
-            StoryBoardHandler apple1, end1;
+            StoryBoardHandler playBiteSound, finishEating;
             if (!leftOrRight)
             {
                 handRight = Sprite.Copy(appleHand);
@@ -1008,11 +1008,11 @@ namespace Book_of_Biblets
                  new Keyframe(TimeSpan.FromSeconds(0), 0.0f), new Keyframe(TimeSpan.FromSeconds(1), -1.0f),
                   new Keyframe(TimeSpan.FromSeconds(2), 0.0f));
 
-                apple1 = (sender, args) => GameManager.audio.PlaySound("Apple Bite");
+                playBiteSound = (sender, args) => GameManager.audio.PlaySound("Apple Bite");
                 
-                armRightAnimation.AddEvent(TimeSpan.FromSeconds(1), apple1);
+                armRightAnimation.AddEvent(TimeSpan.FromSeconds(1), playBiteSound);
                 
-                end1 = (sender, args) =>
+                finishEating = (sender, args) =>
                 {
                     currActivity = Activities.nothing;
                     handLeft = Sprite.Copy(idleHand);
@@ -1021,7 +1021,7 @@ namespace Book_of_Biblets
                     backHandRight = Sprite.Copy(idleHand);
                 };
                 
-                armRightAnimation.AddEvent(TimeSpan.FromSeconds(2), end1);
+                armRightAnimation.AddEvent(TimeSpan.FromSeconds(2), finishEating);
                 armRightAnimation.Start();
 
             }
@@ -1042,10 +1042,10 @@ namespace Book_of_Biblets
                     new Keyframe(TimeSpan.FromSeconds(0), 0.0f), new Keyframe(TimeSpan.FromSeconds(1), 1f),
                     new Keyframe(TimeSpan.FromSeconds(2), 0.0f));
 
-                apple1 = (sender, args) => GameManager.audio.PlaySound("Apple Bite");
-                armLeftAnimation.AddEvent(TimeSpan.FromSeconds(1), apple1);
+                playBiteSound = (sender, args) => GameManager.audio.PlaySound("Apple Bite");
+                armLeftAnimation.AddEvent(TimeSpan.FromSeconds(1), playBiteSound);
 
-                end1 = (sender, args) =>
+                finishEating = (sender, args) =>
                 {
                     currActivity = Activities.nothing;
                     handLeft = Sprite.Copy(idleHand);
@@ -1053,7 +1053,7 @@ namespace Book_of_Biblets
                     handRight = Sprite.Copy(idleHand);
                     backHandRight = Sprite.Copy(idleHand);
                 };
-                armLeftAnimation.AddEvent(TimeSpan.FromSeconds(2), end1);
+                armLeftAnimation.AddEvent(TimeSpan.FromSeconds(2), finishEating);
                 armLeftAnimation.Start();
 
             }
@@ -1150,7 +1150,7 @@ namespace Book_of_Biblets
         }
 
         /// <summary>
-        /// The upper arms are set to ±2 radians once, and each forearm swings 0 to ∓1 and back over
+        /// The upper arms are set to ±2 radians once, and each forearm swings 0 to ±1 and back over
         /// 2 seconds of storyboard time. Both storyboards are started with buildSpeed, and
         /// ManageActivities restarts them with the same speed.
         /// </summary>
@@ -1216,7 +1216,7 @@ namespace Book_of_Biblets
         }
 
         /// <summary>
-        /// Saves the current expression before the stumble overrides it with shocked. The shocked
+        /// Saves the current expression before the stumble overrides it with shocked. The saved
         /// face is restored when the figure is upright again.
         /// </summary>
         public void Stumble(bool leftOrRight)

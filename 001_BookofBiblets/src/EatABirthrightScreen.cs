@@ -196,8 +196,8 @@ namespace Book_of_Biblets
             bibletsAnimation.AddFloatKey(TimeSpan.FromSeconds(15.5), "Wife", 1);
             bibletsAnimation.AddFloatKey(TimeSpan.FromSeconds(17), "Wife", 0);
 
-            // Update overwrites these every frame from the storyboard. Setting them here only
-            // keeps them hidden before the first Update.
+            // Update overwrites the Biblets' opacity every frame from the storyboard, so for them
+            // this covers only the first frame; the stew stays hidden until a later press shows it.
             Jacob.Opacity = 0;
             Esau.Opacity = 0;
             midWife.Opacity = 0;
@@ -644,8 +644,6 @@ namespace Book_of_Biblets
 
             clouds.Draw(spriteBatch, clouds.Position, Color.White);
             clouds.Draw(spriteBatch, clouds.Position - offset, Color.White);
-
-            offset = new Vector2(clouds.Width, 0);
 
             // The reverse layer is tinted gray at half alpha so it reads as a farther layer.
             reverseClouds.Draw(spriteBatch, reverseClouds.Position, Color.Gray * 0.5f);

@@ -300,8 +300,6 @@ namespace Book_of_Biblets
                             StartAllAnimation();
                             GameManager.audio.StopSound("126", true);
                             // Returning right away skips the pause checks below for this frame.
-                            // Otherwise the old timeline position could still meet the new phase's
-                            // threshold before the storyboards advance.
                             return;
                         }
 

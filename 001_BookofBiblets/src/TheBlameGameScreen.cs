@@ -232,7 +232,7 @@ namespace Book_of_Biblets
             #endregion
 
             #region Animation
-            // The trailing numbers are the board's slot indices for its keyed sprites.
+            // The trailing numbers count the board's sprites (back, sword) and then its colour keys.
             backAnimation = new SpriteStoryBoard(new KeyValuePair<string, Sprite>("back", background), //0
                                                     new KeyValuePair<string, Sprite>("sword", sword)); //1
             backAnimation.AddColorKey(TimeSpan.Zero, "back", Color.Black); //0
@@ -548,8 +548,8 @@ namespace Book_of_Biblets
                 new Keyframe(TimeSpan.FromSeconds(130), 0),
                 new Keyframe(TimeSpan.FromSeconds(130.5), 1),
                 new Keyframe(TimeSpan.FromSeconds(130.6f), 0));
-            // Every board starts running here, so the story begins playing as soon as the screen
-            // is updated.
+            // Like every board above, the talk board starts as soon as it is built, so the story
+            // begins playing as soon as the screen is updated.
             talkAnimation.Start();
 
             #endregion
@@ -1088,8 +1088,8 @@ namespace Book_of_Biblets
             }
             if (currPhase == Phases.text2 && textAnimation.positionInTime >= TimeSpan.FromSeconds(6.5))
             {
-                // The previous page's sound is stopped before the next one starts, in case A was
-                // pressed after the earlier narration had finished playing.
+                // The A-press branch has normally stopped the previous page's sound already; it is
+                // stopped again here as the next one starts.
                 if (GameManager.data.narration && !waitForResponse) { GameManager.audio.StopSound("21", true); GameManager.audio.PlaySound("22"); }
                 waitForResponse = true;
                 StopAllAnimation();

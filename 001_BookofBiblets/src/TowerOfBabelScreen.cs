@@ -11,8 +11,8 @@ namespace Book_of_Biblets
 {
 	/// <summary>
 	/// Narrated scene that shows eight text panels in turn over scrolling scenery. Every storyboard
-	/// runs on one shared timeline, and each button press jumps that timeline forward to the next
-	/// panel.
+	/// runs on one shared timeline, and each button press resumes that timeline from the current
+	/// panel's peak, from which it plays on to the next panel's.
 	/// </summary>
 	public class TowerOfBabelScreen : Screen
 	{
@@ -288,7 +288,7 @@ namespace Book_of_Biblets
 			{
 				if (GameManager.input.KeyPressed(Keys.A) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A))
 				{
-					// Each press sets the shared timeline to the peak time of the next panel and
+					// Each press sets the shared timeline to the peak time of the panel just shown and
 					// restarts every storyboard. It then stops the current narration clip.
 					if (currPhase == Phases.text1)
 					{
@@ -663,9 +663,6 @@ namespace Book_of_Biblets
 
 			clouds.Draw(spriteBatch, clouds.Position, Color.White);
 			clouds.Draw(spriteBatch, clouds.Position - offsetAmount, Color.White);
-
-			// The same width is used because both cloud layers share one texture.
-			offsetAmount = new Vector2(clouds.Width, 0);
 
 			// The mirror layer is drawn at half opacity so it reads as a fainter, farther layer.
 			reverseClouds.Draw(spriteBatch, reverseClouds.Position, Color.White * 0.5f);
