@@ -194,12 +194,7 @@ namespace Book_of_Biblets
 
         private void CheckWin()
         {
-            bool won = false;
-
             if (maze.AbramGridLoc.X == 20 && maze.AbramGridLoc.Y == 9)
-                won = true;
-
-            if (won)
             {
                 gameWon = true;
                 // Strictly fewer moves is needed to replace the best, so a tie does not rewrite

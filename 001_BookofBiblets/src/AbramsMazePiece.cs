@@ -27,11 +27,11 @@ namespace Book_of_Biblets
 
         public void Update(GameTime gameTime)
         {
-            Vector2 temp = new Vector2(432 + locX * 61, 32 + locY * 61);
+            Vector2 target = new Vector2(432 + locX * 61, 32 + locY * 61);
 
             // Each update moves 0.15 of the way along SmoothStep towards the target cell, so
             // changing locX or locY makes the piece glide there.
-            image.Position = new Vector2(MathHelper.SmoothStep(image.Position.X, temp.X, .15f), MathHelper.SmoothStep(image.Position.Y, temp.Y, .15f));
+            image.Position = new Vector2(MathHelper.SmoothStep(image.Position.X, target.X, .15f), MathHelper.SmoothStep(image.Position.Y, target.Y, .15f));
         }
 
         public void Draw(SpriteBatch spriteBatch, Color color) { image.Draw(spriteBatch, color); }

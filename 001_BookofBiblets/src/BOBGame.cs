@@ -203,15 +203,15 @@ namespace Book_of_Biblets
             }
         }
         /// <summary>
-        /// Throws if controls is not a valid index into currentControls.
+        /// Throws if index is not a valid index into currentControls.
         /// </summary>
-        public void HoldBack(int controls)
+        public void HoldBack(int index)
         {
             for (int i = 0; i < currentControls.Count; i++)
             {
                 currentControls[i].holdBack = false;
             }
-            currentControls[controls].holdBack = true;
+            currentControls[index].holdBack = true;
         }
         public void ChangeControls(params SlideInControl[] newControls)
         {

@@ -27,7 +27,7 @@ namespace Book_of_Biblets
         private Rectangle box;
         
         /// <summary>
-        /// Constructor for the Player class where the user
+        /// Constructor for the Basket class where the user
         /// sets the position of the player on the screen.
         /// </summary>
         /// <param name="pos">The position of the player on the screen.</param>
@@ -104,7 +104,7 @@ namespace Book_of_Biblets
         }
 
         /// <summary>
-        /// Draws the player.
+        /// Draws the back of the basket.
         /// </summary>
         /// <param name="batch">To draw the player</param>
         public void DrawBack(SpriteBatch batch)
@@ -113,7 +113,7 @@ namespace Book_of_Biblets
         }
 
         /// <summary>
-        /// Draws the player.
+        /// Draws the front of the basket.
         /// </summary>
         /// <param name="batch">To draw the player</param>
         public void DrawFront(SpriteBatch batch)

@@ -175,39 +175,38 @@ namespace Book_of_Biblets
                 // Next star comes after a random 0 to 1 second gap, about two stars a second on
                 // average.
                 timeTilNextStar = TimeSpan.FromSeconds(rand.NextDouble());
-                int personality;
+                int starType;
 
-                // Holding both triggers and both shoulders forces every new star to personality 2.
+                // Holding both triggers and both shoulders forces every new star to starType 2.
                 if (GameManager.input.IsButtonDown(GameManager.player.Index, Buttons.LeftTrigger)
                     && GameManager.input.IsButtonDown(GameManager.player.Index, Buttons.RightShoulder)
                     && GameManager.input.IsButtonDown(GameManager.player.Index, Buttons.RightTrigger)
                     && GameManager.input.IsButtonDown(GameManager.player.Index, Buttons.LeftShoulder))
                 {
-                    personality = 2;
+                    starType = 2;
                 }
                 else
                 {
-                    // The ranges overlap at 50 and 80; the checks run in order, so 0 to 49 gives
-                    // 0, 50 to 79 gives 1 (50 passes the first check as 0 and then the second as
-                    // 1), and 80 to 99 gives 2.
-                    personality = rand.Next(100);
-                    if (personality >= 0 && personality <= 50)
+                    // The ranges overlap at 50 and 80; each check tests the value already
+                    // rewritten, so 0 to 50 gives 0, 51 to 80 gives 1 and 81 to 99 gives 2.
+                    starType = rand.Next(100);
+                    if (starType >= 0 && starType <= 50)
                     {
-                        personality = 0;
+                        starType = 0;
                     }
-                    if (personality >= 50 && personality <= 80)
+                    if (starType >= 50 && starType <= 80)
                     {
-                        personality = 1;
+                        starType = 1;
                     }
-                    if (personality >= 80 && personality <= 100)
+                    if (starType >= 80 && starType <= 100)
                     {
-                        personality = 2;
+                        starType = 2;
                     }
                 }
 
-                // The last argument is 100 * personality + 125, so personalities 0, 1, 2 give 125,
+                // The last argument is 100 * starType + 125, so star types 0, 1, 2 give 125,
                 // 225 and 325.
-                Star s = new Star(personality, new Vector2(rand.Next(GameManager.screens.safeArea.Width) + GameManager.screens.safeArea.Left, GameManager.screens.safeArea.Top), 100 * personality + 125);
+                Star s = new Star(starType, new Vector2(rand.Next(GameManager.screens.safeArea.Width) + GameManager.screens.safeArea.Left, GameManager.screens.safeArea.Top), 100 * starType + 125);
                 s.LoadContent(GameManager.content);
 
                 stars.Add(s);

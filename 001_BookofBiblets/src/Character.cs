@@ -28,7 +28,7 @@ namespace Book_of_Biblets
 
         bool leftOrRight = true;
         bool onLadder = false;
-        float x, yMin, yMax;
+        float ladderX, yMin, yMax;
 
         public bool hasControl = false;
 
@@ -79,7 +79,7 @@ namespace Book_of_Biblets
             {
                 FarseerPhysics.Common.FixedArray2<Vector2> points;
 
-                Vector2 normal = Vector2.Zero;
+                Vector2 normal;
                 contact.GetWorldManifold(out normal, out points);
 
                 // A positive Y normal counts the contact as standing on a surface; side and
@@ -134,14 +134,14 @@ namespace Book_of_Biblets
 
                     // While climbing the angel is pinned to the ladder's X and held between yMin
                     // and yMax; Update then copies pos into the body.
-                    pos.X = ConvertUnits.ToSimUnits(x);
+                    pos.X = ConvertUnits.ToSimUnits(ladderX);
 
                     if (pos.Y > ConvertUnits.ToSimUnits(yMax))
                         pos.Y = ConvertUnits.ToSimUnits(yMax);
                     if(pos.Y < ConvertUnits.ToSimUnits(yMin))
                         pos.Y = ConvertUnits.ToSimUnits(yMin);
 
-                    Vector2 temp = ConvertUnits.ToDisplayUnits(pos);
+                    Vector2 displayPos = ConvertUnits.ToDisplayUnits(pos);
 
                     if (GameManager.input.IsHoldingKey(Keys.Left) || GameManager.input.IsButtonDown(GameManager.player.Index, Buttons.DPadLeft) || 
                         GameManager.input.ThumbStickPositionX(GameManager.player.Index, false) < -0.5f)
@@ -150,7 +150,7 @@ namespace Book_of_Biblets
                         texture = walk;
                         // The jump-off impulse is only given within 10 pixels of the ladder top;
                         // lower down the angel just lets go and falls.
-                        if(Math.Abs(temp.Y - yMin) < 10)
+                        if(Math.Abs(displayPos.Y - yMin) < 10)
                         {
                             texture.Effect = SpriteEffects.None;
                             angelFixture.Body.LinearVelocity = Vector2.Zero;
@@ -164,7 +164,7 @@ namespace Book_of_Biblets
                     {
                         onLadder = false;
                         texture = walk;
-                        if (Math.Abs(temp.Y - yMin) < 10)
+                        if (Math.Abs(displayPos.Y - yMin) < 10)
                         {
                             texture.Effect = SpriteEffects.FlipHorizontally;
                             angelFixture.Body.LinearVelocity = Vector2.Zero;
@@ -225,17 +225,17 @@ namespace Book_of_Biblets
 
         /// <summary>
         /// The angel's pixel position is tested against each ladder rectangle; a later match
-        /// overwrites the x, yMin and yMax of an earlier one.
+        /// overwrites the ladderX, yMin and yMax of an earlier one.
         /// </summary>
         void LadderCollide()
         {
-            Point temp = new Point((int)ConvertUnits.ToDisplayUnits(pos.X), (int)ConvertUnits.ToDisplayUnits(pos.Y));
+            Point pixel = new Point((int)ConvertUnits.ToDisplayUnits(pos.X), (int)ConvertUnits.ToDisplayUnits(pos.Y));
 
-            if (ladder1.Contains(temp))
+            if (ladder1.Contains(pixel))
             {
                 onLadder = true;
 
-                x = 289;
+                ladderX = 289;
                 yMin = 449;
                 yMax = 539;
 
@@ -243,11 +243,11 @@ namespace Book_of_Biblets
                 texture.Scale = new Vector2(0.12f, 0.0777f);
             }
 
-            if (ladder2.Contains(temp))
+            if (ladder2.Contains(pixel))
             {
                 onLadder = true;
 
-                x = 286;
+                ladderX = 286;
                 yMin = 229;
                 yMax = 294;
 
@@ -255,11 +255,11 @@ namespace Book_of_Biblets
                 texture.Scale = new Vector2(0.12f, 0.0777f);
             }
 
-            if (ladder3.Contains(temp))
+            if (ladder3.Contains(pixel))
             {
                 onLadder = true;
 
-                x = 993;
+                ladderX = 993;
                 yMin = 339;
                 yMax = 398;
 

@@ -18,7 +18,7 @@ namespace Book_of_Biblets
         public Video companyVideo;
         public Texture2D companyVideoTexture;
         public Rectangle videoRect;
-        private Boolean hasLooped = false;
+        private Boolean hasPlayed = false;
 
         public CompanyIntroScreen()
         {
@@ -48,14 +48,14 @@ namespace Book_of_Biblets
 
         public override void Update(GameTime gameTime)
         {
-            // hasLooped stops the video from restarting once it has played and stopped.
-            if (currentScreenState == ScreenState.Active && player.State == MediaState.Stopped && !hasLooped)
+            // hasPlayed stops the video from restarting once it has played and stopped.
+            if (currentScreenState == ScreenState.Active && player.State == MediaState.Stopped && !hasPlayed)
             {
                 player.Play(companyVideo);
             }
             if (player.State == MediaState.Playing)
             {
-                hasLooped = true;
+                hasPlayed = true;
             }
             // This also fires before the video has ever started. It relies on playback beginning
             // in the same update.
@@ -77,7 +77,7 @@ namespace Book_of_Biblets
                 companyVideoTexture = player.GetTexture();
                 spriteBatch.Draw(companyVideoTexture, videoRect, Color.White * TransitionPosition);
             }
-            else if (player.State == MediaState.Stopped && hasLooped == true)
+            else if (player.State == MediaState.Stopped && hasPlayed == true)
             {
                 // After the video stops, the last captured frame keeps being drawn so the fade-out
                 // has an image to fade.

@@ -107,30 +107,30 @@ namespace Book_of_Biblets
                         Vector2 forePrintLoc = new Vector2(-49, 105) * scale;  //Position of the print relative to the donkey
                         Vector2 hindPrintLoc = new Vector2(30, 98) * scale;
 
-                        HoovePrints a = new HoovePrints(position + forePrintLoc, scale);
+                        HoovePrints forePrint = new HoovePrints(position + forePrintLoc, scale);
                         // Prints are made during update, so their images are loaded here through
                         // the shared content manager.
-                        a.image.LoadContent(GameManager.content);
+                        forePrint.image.LoadContent(GameManager.content);
 
-                        HoovePrints b = new HoovePrints(position + hindPrintLoc, scale);
-                        b.image.LoadContent(GameManager.content);
+                        HoovePrints hindPrint = new HoovePrints(position + hindPrintLoc, scale);
+                        hindPrint.image.LoadContent(GameManager.content);
 
-                        hoofPrints.Add(a);
-                        hoofPrints.Add(b);
+                        hoofPrints.Add(forePrint);
+                        hoofPrints.Add(hindPrint);
                     }
                     if ((int)donkeySprite.CurrFrame == 12)
                     {
                         Vector2 forePrintLoc = new Vector2(-60, 95) * scale;  //Position of the print relative to the donkey
                         Vector2 hindPrintLoc = new Vector2(40, 105) * scale;
 
-                        HoovePrints a = new HoovePrints(position + forePrintLoc, scale);
-                        a.image.LoadContent(GameManager.content);
+                        HoovePrints forePrint = new HoovePrints(position + forePrintLoc, scale);
+                        forePrint.image.LoadContent(GameManager.content);
 
-                        HoovePrints b = new HoovePrints(position + hindPrintLoc, scale);
-                        b.image.LoadContent(GameManager.content);
+                        HoovePrints hindPrint = new HoovePrints(position + hindPrintLoc, scale);
+                        hindPrint.image.LoadContent(GameManager.content);
 
-                        hoofPrints.Add(a);
-                        hoofPrints.Add(b);
+                        hoofPrints.Add(forePrint);
+                        hoofPrints.Add(hindPrint);
                     }
                 }
                 if (currDir == DonkeyDirection.right)
@@ -148,28 +148,28 @@ namespace Book_of_Biblets
                         Vector2 forePrintLoc = new Vector2(49, 105) * scale;  //Position of the print relative to the donkey
                         Vector2 hindPrintLoc = new Vector2(-30, 98) * scale;
 
-                        HoovePrints a = new HoovePrints(position + forePrintLoc, scale);
-                        a.image.LoadContent(GameManager.content);
+                        HoovePrints forePrint = new HoovePrints(position + forePrintLoc, scale);
+                        forePrint.image.LoadContent(GameManager.content);
 
-                        HoovePrints b = new HoovePrints(position + hindPrintLoc, scale);
-                        b.image.LoadContent(GameManager.content);
+                        HoovePrints hindPrint = new HoovePrints(position + hindPrintLoc, scale);
+                        hindPrint.image.LoadContent(GameManager.content);
 
-                        hoofPrints.Add(a);
-                        hoofPrints.Add(b);
+                        hoofPrints.Add(forePrint);
+                        hoofPrints.Add(hindPrint);
                     }
                     if ((int)donkeySprite.CurrFrame == 12)
                     {
                         Vector2 forePrintLoc = new Vector2(60, 95) * scale;  //Position of the print relative to the donkey
                         Vector2 hindPrintLoc = new Vector2(-40, 105) * scale;
 
-                        HoovePrints a = new HoovePrints(position + forePrintLoc, scale);
-                        a.image.LoadContent(GameManager.content);
+                        HoovePrints forePrint = new HoovePrints(position + forePrintLoc, scale);
+                        forePrint.image.LoadContent(GameManager.content);
 
-                        HoovePrints b = new HoovePrints(position + hindPrintLoc, scale);
-                        b.image.LoadContent(GameManager.content);
+                        HoovePrints hindPrint = new HoovePrints(position + hindPrintLoc, scale);
+                        hindPrint.image.LoadContent(GameManager.content);
 
-                        hoofPrints.Add(a);
-                        hoofPrints.Add(b);
+                        hoofPrints.Add(forePrint);
+                        hoofPrints.Add(hindPrint);
                     }
                     
                 }

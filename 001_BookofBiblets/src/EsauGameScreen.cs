@@ -129,7 +129,7 @@ namespace Book_of_Biblets
             if ((GameManager.input.KeyPressed(Keys.A) ||
                 GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A)) &&
                 gameWon)
-                GameManager.screens.SwapScreen(myName, "Stars2", (int)numMoves, best, 9999, 99, 74);
+                GameManager.screens.SwapScreen(myName, "Stars2", numMoves, best, 9999, 99, 74);
 
 
             // Moves are counted only when the puzzle reports that its input changed the board.
@@ -159,12 +159,7 @@ namespace Book_of_Biblets
         /// </summary>
         private void CheckWin()
         {
-            bool isDone = false;
-
-            if(puzzle.PuzzleWon())
-                isDone = true;
-
-            if (isDone)
+            if (puzzle.PuzzleWon())
             {
                 // A lower move count is better; the record is written only when it is strictly
                 // beaten.

@@ -40,7 +40,7 @@ namespace Book_of_Biblets
             : base()
         {
             // Starts in the transition-on state, so HandleInput ignores input until the screen
-            // reaches the Game state.
+            // reaches the Active state.
             currentScreenState = ScreenState.TransitionOn;
             #region Initializing graphics
             background.Scale = new Vector2(.8f);
@@ -162,10 +162,10 @@ namespace Book_of_Biblets
                         ConvertUnits.ToSimUnits(new Vector2(126f, 643f))
                     };
             // The left boundary has no UserData tag, unlike the platforms.
-            Fixture wall = FixtureFactory.AttachPolygon(new Vertices(wallLeft), 1.0f, BodyFactory.CreateBody(world));
+            Fixture leftWall = FixtureFactory.AttachPolygon(new Vertices(wallLeft), 1.0f, BodyFactory.CreateBody(world));
 
 
-            Vector2[] wallTest =
+            Vector2[] wallRight =
                     {
                         ConvertUnits.ToSimUnits(new Vector2(126f, 71f)),
                         ConvertUnits.ToSimUnits(new Vector2(235f, 71f)),
@@ -174,7 +174,7 @@ namespace Book_of_Biblets
                     };
 
             // The same outline again, offset 917 pixels right, so it acts as the right boundary.
-            Fixture wallLevy = FixtureFactory.AttachPolygon(new Vertices(wallTest), 1.0f, BodyFactory.CreateBody(world, ConvertUnits.ToSimUnits(new Vector2(917f, 0f))));
+            Fixture rightWall = FixtureFactory.AttachPolygon(new Vertices(wallRight), 1.0f, BodyFactory.CreateBody(world, ConvertUnits.ToSimUnits(new Vector2(917f, 0f))));
             #endregion
             #region Setup planets
             planets = new PlanetManager(world);
@@ -207,8 +207,8 @@ namespace Book_of_Biblets
             #region sprite content goes here
             background.LoadContent(content);
             paperBack.LoadContent(content);
-            foreach (Character ba in angels)
-                ba.LoadContent(content);
+            foreach (Character angel in angels)
+                angel.LoadContent(content);
             planets.LoadContent(content);
 
             #endregion
@@ -225,8 +225,8 @@ namespace Book_of_Biblets
             if (GameManager.input.KeyPressed(Keys.Back) || GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.Start))
                 GameManager.screens.SwapScreen(myName, "JLInstruct");
 
-            foreach (Character ba in angels)
-                ba.HandleInput();
+            foreach (Character angel in angels)
+                angel.HandleInput();
             #endregion
 
             base.HandleInput();
@@ -248,7 +248,6 @@ namespace Book_of_Biblets
             bool released;
             for (int k = 0; k < angels.Count; k++)
             {
-                released = false;
                 // Update returns false once an angel is finished; released tells whether it counts
                 // as a point.
                 if (!angels[k].Update(gameTime, out released))

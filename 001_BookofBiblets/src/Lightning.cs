@@ -54,16 +54,16 @@ namespace Book_of_Biblets
                 case 1: { image.Effect = SpriteEffects.None; break; }
             }
             timeTilNextStrike = TimeSpan.FromSeconds(rand.NextDouble() * 10);
-            // The vertical offset is scaled here but not in the constructor, so the first bolt
-            // sits lower than later ones.
+            // The constructor's position is never drawn: a bolt shows only after Strike, which
+            // places it here.
             image.Position = new Vector2(rand.Next(128, 1152), 72 + image.Origin.Y * image.Scale.Y);
             GameManager.audio.PlaySound("Thunder");
         }
 
         public void Draw(SpriteBatch batch)
         {
-            // Drawing waits until the animation has looped once, so the sprite never shows before
-            // a strike has played.
+            // LoopNumber counts the loops still to play, so the bolt is drawn only while a
+            // strike's single loop runs.
             if (image.LoopNumber > 0)
                 image.Draw(batch, new Color(255, 255, 255));
         }

@@ -28,7 +28,7 @@ namespace Book_of_Biblets
 
         private XNAModel pageModelRight = new XNAModel();
 
-        private Sprite bakcground = new Sprite("wood table background");
+        private Sprite background = new Sprite("wood table background");
 
         private bool isOpen;
 
@@ -77,7 +77,7 @@ namespace Book_of_Biblets
 
         public override void LoadContent()
         {
-            bakcground.LoadContent(GameManager.content);
+            background.LoadContent(GameManager.content);
 
             bookEffect = GameManager.content.Load<Effect>("AllPurposeEffect");
 
@@ -170,7 +170,7 @@ namespace Book_of_Biblets
 
             spriteBatch.Begin();
 
-            bakcground.Draw(spriteBatch, new Vector2(640, 360), Color.White);
+            background.Draw(spriteBatch, new Vector2(640, 360), Color.White);
 
             spriteBatch.End();
 

@@ -15,14 +15,14 @@ namespace Book_of_Biblets
     public class MisMatchPiece
     {
         public Sprite image;
-        public bool color; // red = true
+        public bool isRed;
         public int locX;
         public int locY;
 
-        public MisMatchPiece(bool color, int locX, int locY)
+        public MisMatchPiece(bool isRed, int locX, int locY)
         {
             image = new Sprite();
-            this.color = color;
+            this.isRed = isRed;
             this.locX = locX;
             this.locY = locY;
         }

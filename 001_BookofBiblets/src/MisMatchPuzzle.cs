@@ -59,7 +59,7 @@ namespace Book_of_Biblets
         public void LoadContent(Microsoft.Xna.Framework.Content.ContentManager content, string red, string blue)
         {
             foreach (MisMatchPiece p in pieces)
-                if (p.color)
+                if (p.isRed)
                     p.image.LoadContent(content, red);
                 else
                     p.image.LoadContent(content, blue);
@@ -90,8 +90,7 @@ namespace Book_of_Biblets
                 {
                     if (grid[pieces[index].locY, pieces[index].locX + 1] == 1)
                     {
-                        int num = grid[pieces[index].locY, pieces[index].locX];
-                        grid[pieces[index].locY, pieces[index].locX + 1] = num;
+                        grid[pieces[index].locY, pieces[index].locX + 1] = grid[pieces[index].locY, pieces[index].locX];
                         // The cell left behind always becomes 1, so the set of open cells stays
                         // the same size.
                         grid[pieces[index].locY, pieces[index].locX] = 1;
@@ -104,8 +103,7 @@ namespace Book_of_Biblets
                 {
                     if (grid[pieces[index].locY, pieces[index].locX - 1] == 1)
                     {
-                        int num = grid[pieces[index].locY, pieces[index].locX];
-                        grid[pieces[index].locY, pieces[index].locX - 1] = num;
+                        grid[pieces[index].locY, pieces[index].locX - 1] = grid[pieces[index].locY, pieces[index].locX];
                         grid[pieces[index].locY, pieces[index].locX] = 1;
                         pieces[index].locX -= 1;
                         return selection - 1;
@@ -116,8 +114,7 @@ namespace Book_of_Biblets
                 {
                     if (grid[pieces[index].locY - 1, pieces[index].locX] == 1)
                     {
-                        int num = grid[pieces[index].locY, pieces[index].locX];
-                        grid[pieces[index].locY - 1, pieces[index].locX] = num;
+                        grid[pieces[index].locY - 1, pieces[index].locX] = grid[pieces[index].locY, pieces[index].locX];
                         grid[pieces[index].locY, pieces[index].locX] = 1;
                         pieces[index].locY -= 1;
                         return selection - grid.GetLength(1);
@@ -128,8 +125,7 @@ namespace Book_of_Biblets
                 {
                     if (grid[pieces[index].locY + 1, pieces[index].locX] == 1)
                     {
-                        int num = grid[pieces[index].locY, pieces[index].locX];
-                        grid[pieces[index].locY + 1, pieces[index].locX] = num;
+                        grid[pieces[index].locY + 1, pieces[index].locX] = grid[pieces[index].locY, pieces[index].locX];
                         grid[pieces[index].locY, pieces[index].locX] = 1;
                         pieces[index].locY += 1;
                         return selection + grid.GetLength(1);

@@ -17,7 +17,7 @@ namespace Book_of_Biblets
 
         public PauseScreen2()
         {
-            // As a popup, the covered screen stays alive underneath. ThirdChapterScreen relies on
+            // As a popup, the covered screen stays alive underneath. SecondChapterScreen relies on
             // this by using Covering to find which screen to unload.
             IsPopup = true;
             overlapTransition = false;

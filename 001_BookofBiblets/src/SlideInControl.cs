@@ -26,7 +26,7 @@ namespace Book_of_Biblets
         public ButtonType myButton = ButtonType.a;
         public string myString = "";
         private float opacity = 1.0f;
-        private TimeSpan delta = TimeSpan.Zero;
+        private TimeSpan slideTime = TimeSpan.Zero;
         private Color myColor = Color.White;
         public bool engaged = true;
         public bool offScreen = false;
@@ -53,34 +53,34 @@ namespace Book_of_Biblets
         {
             if (engaged && !holdBack)
             {
-                delta += gameTime.ElapsedGameTime;
+                slideTime += gameTime.ElapsedGameTime;
                 // The timer is held between zero and half a second, so doubling it gives a lerp
                 // amount from 0 to 1; for example, 0.25 seconds places the hint halfway along with
                 // 50% opacity.
-                delta = TimeSpan.FromSeconds(MathHelper.Clamp((float)delta.TotalSeconds, 0f, 0.5f));
-                position = Vector2.Lerp(start, end, (float)delta.TotalSeconds * 2);
-                opacity = MathHelper.Lerp(0f, 1f, (float)delta.TotalSeconds * 2);
+                slideTime = TimeSpan.FromSeconds(MathHelper.Clamp((float)slideTime.TotalSeconds, 0f, 0.5f));
+                position = Vector2.Lerp(start, end, (float)slideTime.TotalSeconds * 2);
+                opacity = MathHelper.Lerp(0f, 1f, (float)slideTime.TotalSeconds * 2);
             }
             else if(holdBack)
             {
                 // While held back, the hint runs its timer backward toward the start point even
                 // when engaged is still true, so holdBack takes priority over engaged.
-                delta -= gameTime.ElapsedGameTime;
-                delta = TimeSpan.FromSeconds(MathHelper.Clamp((float)delta.TotalSeconds, 0f, 0.5f));
-                position = Vector2.Lerp(start, end, (float)delta.TotalSeconds * 2);
-                opacity = MathHelper.Lerp(0f, 1f, (float)delta.TotalSeconds * 2);
+                slideTime -= gameTime.ElapsedGameTime;
+                slideTime = TimeSpan.FromSeconds(MathHelper.Clamp((float)slideTime.TotalSeconds, 0f, 0.5f));
+                position = Vector2.Lerp(start, end, (float)slideTime.TotalSeconds * 2);
+                opacity = MathHelper.Lerp(0f, 1f, (float)slideTime.TotalSeconds * 2);
                 // offScreen is set only once the timer reaches exactly zero, which the clamp
                 // guarantees once enough time has passed, and nothing here sets it back to false.
-                if (delta == TimeSpan.Zero)
+                if (slideTime == TimeSpan.Zero)
                     offScreen = true;
             }
             else
             {
-                delta -= gameTime.ElapsedGameTime;
-                delta = TimeSpan.FromSeconds(MathHelper.Clamp((float)delta.TotalSeconds, 0f, 0.5f));
-                position = Vector2.Lerp(start, end, (float)delta.TotalSeconds * 2);
-                opacity = MathHelper.Lerp(0f, 1f, (float)delta.TotalSeconds * 2);
-                if (delta == TimeSpan.Zero)
+                slideTime -= gameTime.ElapsedGameTime;
+                slideTime = TimeSpan.FromSeconds(MathHelper.Clamp((float)slideTime.TotalSeconds, 0f, 0.5f));
+                position = Vector2.Lerp(start, end, (float)slideTime.TotalSeconds * 2);
+                opacity = MathHelper.Lerp(0f, 1f, (float)slideTime.TotalSeconds * 2);
+                if (slideTime == TimeSpan.Zero)
                     offScreen = true;
             }
         }

@@ -83,7 +83,7 @@ namespace Book_of_Biblets
                     countForward = true;
             }
 
-            // Cleared so that the next screen to read DataPassed does not pick up these values.
+            // Cleared after reading; a later swap without data keeps the values read here.
             DataPassed.Clear();
             base.SwappedHandler();
         }

@@ -25,7 +25,7 @@ namespace Book_of_Biblets
             // this is a popup style screen
             IsPopup = true;
 
-            // don't show the screen we are covering
+            // wait for the outgoing screen to finish its transition first
             overlapTransition = false;
         }
 
