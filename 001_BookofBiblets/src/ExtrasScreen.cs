@@ -219,27 +219,27 @@ namespace Book_of_Biblets
 
             spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, null, null, null, null, picZoom.view);
 
-            float multiplierab = 0;
-            float multiplierb = 0;
+            float prevHalfHeight = 0;
+            float halfHeight = 0;
             float space = -10;
-            float add = 0;
+            float totalHeight = 0;
             // Each entry's y offset adds half the previous entry's height, half its own, and a 15
             // gap; the first entry gets only half its own height minus 10.
-            for (int x = 0; x < menuEntries.Count; x++)
+            for (int i = 0; i < menuEntries.Count; i++)
             {
-                if (x > 0)
+                if (i > 0)
                 {
-                    multiplierab = GameManager.gameText["Chapters"].Measure(menuEntries[x - 1].EntryText).Y / 2;
+                    prevHalfHeight = GameManager.gameText["Chapters"].Measure(menuEntries[i - 1].EntryText).Y / 2;
                     space = 15;
                 }
 
-                multiplierb = GameManager.gameText["Chapters"].Measure(menuEntries[x].EntryText).Y / 2;
-                add += multiplierab + multiplierb + space;
+                halfHeight = GameManager.gameText["Chapters"].Measure(menuEntries[i].EntryText).Y / 2;
+                totalHeight += prevHalfHeight + halfHeight + space;
 
-                if (x == selectedEntry)
-                    GameManager.gameText["Chapters"].Draw(menuEntries[x].EntryText, new Vector2(670, 370 + add), Color.Brown * textAlpha);
+                if (i == selectedEntry)
+                    GameManager.gameText["Chapters"].Draw(menuEntries[i].EntryText, new Vector2(670, 370 + totalHeight), Color.Brown * textAlpha);
                 else
-                    GameManager.gameText["Chapters"].Draw(menuEntries[x].EntryText, new Vector2(670, 370 + add), Color.Black * textAlpha);
+                    GameManager.gameText["Chapters"].Draw(menuEntries[i].EntryText, new Vector2(670, 370 + totalHeight), Color.Black * textAlpha);
             }
 
             // The preview follows selectedEntry, so pics must hold at least as many sprites as

@@ -103,21 +103,21 @@ namespace Book_of_Biblets
                 if (Guide.IsTrialMode && picZoom.zoom <= 1f)
                     GameManager.screens.SwapScreen(myName, "Trial");
 
-                Screen x;
+                Screen screenToUnload;
                 // When the screen being left is a popup, the screen it covered is the one to
                 // unload. A popup that remains is kept on the stack, and the return below skips
                 // clearing the bookkeeping fields.
                 if (fromScreen.IsPopup)
-                    x = fromScreen.Covering;
+                    screenToUnload = fromScreen.Covering;
                 else
-                    x = fromScreen;
+                    screenToUnload = fromScreen;
 
-                x.UnloadContent();
+                screenToUnload.UnloadContent();
 
-                if (x.IsPopup)
+                if (screenToUnload.IsPopup)
                     return;
 
-                GameManager.screens.RemoveScreen(x.myName);
+                GameManager.screens.RemoveScreen(screenToUnload.myName);
                 toScreen = null;
                 fromScreen = null;
                 unloadScreen = false;
@@ -520,75 +520,75 @@ namespace Book_of_Biblets
             // The batch uses back-to-front sorting, so the drawing order below does not by itself
             // fix which sprite appears on top.
             spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend, null, null, null, null, picZoom.view);
-            float x = 0f;
-            float y = 0f;
-            float z = -10f;
-            float wrongSpot = 0f;
+            float prevHalfHeight = 0f;
+            float halfHeight = 0f;
+            float space = -10f;
+            float totalHeight = 0f;
 
             for (int i = 0; i < menuEntries.Count; i++)
             {
                 if (i > 0)
                 {
-                    x = ((GameManager.gameText["Chapters"].Measure(menuEntries[i - 1].EntryText).Y / 2));
-                    z = 15f;
+                    prevHalfHeight = ((GameManager.gameText["Chapters"].Measure(menuEntries[i - 1].EntryText).Y / 2));
+                    space = 15f;
                 }
 
-                y = (GameManager.gameText["Chapters"].Measure(menuEntries[i].EntryText).Y / 2);
+                halfHeight = (GameManager.gameText["Chapters"].Measure(menuEntries[i].EntryText).Y / 2);
                 // The vertical offset accumulates across entries, so every row's position depends
                 // on the measured heights of all rows above it. For a story row (i % 3 == 0) the
                 // step is half the previous entry's height, plus half its own height, plus 15. Row
                 // 0 has no previous entry and uses -10 instead. With heights of 40 everywhere, row
                 // 0 lands at 200 + 10 = 210.
-                wrongSpot += x + y + z;
+                totalHeight += prevHalfHeight + halfHeight + space;
 
                 if (i % 3 == 0)
                 {
                     if (i == this.selectedEntry)
                     {
-                        menuEntries[i].Position = new Vector2(670, 200 + wrongSpot);
+                        menuEntries[i].Position = new Vector2(670, 200 + totalHeight);
                         // The collision area is rebuilt every frame from the new position.
                         // MouseOver in HandleInput therefore tests against the layout of the last
                         // drawn frame, and this must stay in sync with the font used for drawing.
                         menuEntries[i].CalculateCollisionArea(GameManager.gameText["Chapters"]);
                         GameManager.gameText["Chapters"].CurrentJustification = XNALibrary.Text.Justification.Center;
                         GameManager.gameText["Chapters"].Draw(menuEntries[i].EntryText,
-                        new Vector2(670, 200 + wrongSpot), new Vector2(.777f), Color.Brown * textAlpha, 0f, XNALibrary.Text.Justification.Center);
+                        new Vector2(670, 200 + totalHeight), new Vector2(.777f), Color.Brown * textAlpha, 0f, XNALibrary.Text.Justification.Center);
                     }
                     else
                     {
-                        menuEntries[i].Position = new Vector2(670, 200 + wrongSpot);
+                        menuEntries[i].Position = new Vector2(670, 200 + totalHeight);
                         menuEntries[i].CalculateCollisionArea(GameManager.gameText["Chapters"]);
                         GameManager.gameText["Chapters"].CurrentJustification = XNALibrary.Text.Justification.Center;
                         GameManager.gameText["Chapters"].Draw(menuEntries[i].EntryText,
-                            new Vector2(670, 200 + wrongSpot), new Vector2(.777f), Color.Black * textAlpha, 0f, XNALibrary.Text.Justification.Center);
+                            new Vector2(670, 200 + totalHeight), new Vector2(.777f), Color.Black * textAlpha, 0f, XNALibrary.Text.Justification.Center);
                     }
                 }
                 else
                 {
                     // Non-story rows undo the full step added above and replace it with a tighter
                     // one. It uses half the previous height, plus a quarter of their own height,
-                    // minus 2, and drops z entirely. With heights of 40, row 1 sits at 210 + 20 +
-                    // 10 - 2 = 238, so the trivia and minigame lines hug their story title.
-                    wrongSpot -= x + y + z;
+                    // minus 2, and drops the gap. With heights of 40, row 1 sits at 210 + 20 + 10 -
+                    // 2 = 238, so the trivia and minigame lines hug their story title.
+                    totalHeight -= prevHalfHeight + halfHeight + space;
 
-                    y /= 2;
-                    wrongSpot += x + y - 2;
+                    halfHeight /= 2;
+                    totalHeight += prevHalfHeight + halfHeight - 2;
 
                     if (i == this.selectedEntry)
                     {
-                        menuEntries[i].Position = new Vector2(690, 200 + wrongSpot);
+                        menuEntries[i].Position = new Vector2(690, 200 + totalHeight);
                         menuEntries[i].CalculateCollisionArea(GameManager.gameText["Trivia"]);
                         GameManager.gameText["Trivia"].CurrentJustification = XNALibrary.Text.Justification.Center;
                         GameManager.gameText["Trivia"].Draw(menuEntries[i].EntryText,
-                        new Vector2(690, 200 + wrongSpot), new Vector2(.70f), Color.Brown * textAlpha, 0f, XNALibrary.Text.Justification.Center);
+                        new Vector2(690, 200 + totalHeight), new Vector2(.70f), Color.Brown * textAlpha, 0f, XNALibrary.Text.Justification.Center);
                     }
                     else
                     {
-                        menuEntries[i].Position = new Vector2(690, 200 + wrongSpot);
+                        menuEntries[i].Position = new Vector2(690, 200 + totalHeight);
                         menuEntries[i].CalculateCollisionArea(GameManager.gameText["Trivia"]);
                         GameManager.gameText["Trivia"].CurrentJustification = XNALibrary.Text.Justification.Center;
                         GameManager.gameText["Trivia"].Draw(menuEntries[i].EntryText,
-                        new Vector2(690, 200 + wrongSpot), new Vector2(.70f), Color.Black * textAlpha, 0f, XNALibrary.Text.Justification.Center);
+                        new Vector2(690, 200 + totalHeight), new Vector2(.70f), Color.Black * textAlpha, 0f, XNALibrary.Text.Justification.Center);
                     }
                 }
             }

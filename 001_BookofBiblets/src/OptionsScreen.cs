@@ -326,10 +326,10 @@ namespace Book_of_Biblets
 
             spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend, null, null, null, null, picZoom.view);    
 
-            float scale = 0;
-            float nextScale = 0;
+            float prevHalfHeight = 0;
+            float halfHeight = 0;
             float offset = -10;            
-            float previous = 0;            
+            float totalHeight = 0;            
 
             for (int i = 0; i < menuEntries.Count; i++)
             {
@@ -337,21 +337,21 @@ namespace Book_of_Biblets
                 {
                     // Each entry sits half its height below the half-height of the one before,
                     // with a 15 px gap. The first entry uses only its own half-height minus 10.
-                    scale = GameManager.gameText["MenuText"].Measure(menuEntries[i - 1].EntryText).Y / 2.0f;
+                    prevHalfHeight = GameManager.gameText["MenuText"].Measure(menuEntries[i - 1].EntryText).Y / 2.0f;
                     offset = 15;
                 }
 
-                nextScale = GameManager.gameText["MenuText"].Measure(menuEntries[i].EntryText).Y / 2.0f;
+                halfHeight = GameManager.gameText["MenuText"].Measure(menuEntries[i].EntryText).Y / 2.0f;
 
-                previous += scale + nextScale + offset;
+                totalHeight += prevHalfHeight + halfHeight + offset;
 
                 if (i == selectedEntry)
                 {
-                    GameManager.gameText["MenuText"].Draw(menuEntries[i].EntryText, new Vector2(690, 250 + previous), Color.Brown * textAlpha, 0, Text.Justification.Left);                    
+                    GameManager.gameText["MenuText"].Draw(menuEntries[i].EntryText, new Vector2(690, 250 + totalHeight), Color.Brown * textAlpha, 0, Text.Justification.Left);                    
                 }
                 else
                 {
-                    GameManager.gameText["MenuText"].Draw(menuEntries[i].EntryText, new Vector2(690, 250 + previous), Color.Black * textAlpha, 0, Text.Justification.Left);                    
+                    GameManager.gameText["MenuText"].Draw(menuEntries[i].EntryText, new Vector2(690, 250 + totalHeight), Color.Black * textAlpha, 0, Text.Justification.Left);                    
                 }
             }
 

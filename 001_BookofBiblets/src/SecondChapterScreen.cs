@@ -100,7 +100,7 @@ namespace Book_of_Biblets
                 GameManager.screens.SwapScreen(myName, swapTo);
         }
         /// <summary>
-        /// Called when the camera finishes zooming in
+        /// Called when the camera finishes a zoom, in or out
         /// </summary>
         private void picZoom_zoomCompleted(object sender, float zoomLevel)
         {
@@ -533,18 +533,17 @@ namespace Book_of_Biblets
             // Each step adds half the previous entry's height, half this entry's height and a gap,
             // so entries stack centre to centre. The first step has no previous height and a gap
             // of -10. For example, a 40-tall first entry lands at 200 + 20 - 10 = 210; a following
-            // 40-tall story entry moves down another 20 + 20 + 15 = 55. Despite its name,
-            // currWidth holds half the measured height.
-            float currHeight = 0f, currWidth = 0f, space = -10f, totalHeight = 0f;
+            // 40-tall story entry moves down another 20 + 20 + 15 = 55.
+            float prevHalfHeight = 0f, halfHeight = 0f, space = -10f, totalHeight = 0f;
             for (int i = 0; i < menuEntries.Count; i++)
             {
                 if (i > 0)
                 {
-                    currHeight = GameManager.gameText["Chapters"].Measure(menuEntries[i - 1].EntryText).Y / 2;
+                    prevHalfHeight = GameManager.gameText["Chapters"].Measure(menuEntries[i - 1].EntryText).Y / 2;
                     space = 15f;
                 }
-                currWidth = GameManager.gameText["Chapters"].Measure(menuEntries[i].EntryText).Y / 2;
-                totalHeight += currHeight + currWidth + space;
+                halfHeight = GameManager.gameText["Chapters"].Measure(menuEntries[i].EntryText).Y / 2;
+                totalHeight += prevHalfHeight + halfHeight + space;
 
                 // Indices 0, 3 and 6 are story titles, drawn with the "Chapters" font at x = 670.
                 // The other entries are the sub-items under each story.
@@ -570,9 +569,9 @@ namespace Book_of_Biblets
                     // For sub-items the full step is undone and redone with a quarter of this
                     // entry's height and a -2 gap, so trivia and minigame lines sit tighter under
                     // their story title. They use the smaller "Trivia" font at x = 690.
-                    totalHeight -= (currHeight + currWidth + space);
-                    currWidth /= 2f;
-                    totalHeight += currHeight + currWidth - 2f;
+                    totalHeight -= (prevHalfHeight + halfHeight + space);
+                    halfHeight /= 2f;
+                    totalHeight += prevHalfHeight + halfHeight - 2f;
                     if (i == selectedEntry)
                     {
                         menuEntries[i].Position = new Vector2(690f, 200f + totalHeight);

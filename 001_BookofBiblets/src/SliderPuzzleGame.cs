@@ -29,9 +29,9 @@ namespace Book_of_Biblets
 
         public SliderPuzzleGame()
         {
-            // Grid codes: 9 is a wall, 0 is open floor, and 1, 2 and 3 mark the top-left cell of
-            // the fire, orange and yellow pieces. A piece spanning two rows or columns repeats its
-            // code, so one piece is created for each repeated cell. The grid is never updated
+            // Grid codes: 9 is a wall, 0 is open floor, and 1, 2 and 3 mark the top cell of a fire,
+            // orange or yellow piece, one piece for each such cell: fire and orange pieces are two
+            // rows tall, over a 0, and yellow pieces take one cell. The grid is never updated
             // after pieces move, and only the walls (9) are read from it later.
             grid = new int[8, 3]
             {
@@ -276,11 +276,11 @@ namespace Book_of_Biblets
                         // not a wall, otherwise jump up to its top cell. Example: selection 10 (x
                         // 1, y 3) below a piece at y 2 becomes 13. If 13 were a wall, it would
                         // become 7.
-                        int mod = selection + grid.GetLength(1);
-                        int x1 = mod % grid.GetLength(1);
-                        int y1 = mod / grid.GetLength(1);
+                        int cellBelow = selection + grid.GetLength(1);
+                        int belowX = cellBelow % grid.GetLength(1);
+                        int belowY = cellBelow / grid.GetLength(1);
 
-                        if (y1 == grid.GetLength(0) || grid[y1, x1] == 9)
+                        if (belowY == grid.GetLength(0) || grid[belowY, belowX] == 9)
                             return selection - grid.GetLength(1);
                         return selection + grid.GetLength(1);
                     }
@@ -387,10 +387,10 @@ namespace Book_of_Biblets
                     GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.DPadDown) || 
                     GameManager.input.ThumbStickTimedDown(GameManager.player.Index, false))
                 {
-                    int save = selectedIndex;
+                    int previousIndex = selectedIndex;
                     selectedIndex = MovePiece(selectedIndex,Direction.Down);
 
-                    if (save == selectedIndex)
+                    if (previousIndex == selectedIndex)
                         return false;
                     else
                     {
@@ -402,10 +402,10 @@ namespace Book_of_Biblets
                     GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.DPadUp) || 
                     GameManager.input.ThumbStickTimedUp(GameManager.player.Index, false))
                 {
-                    int save = selectedIndex;
+                    int previousIndex = selectedIndex;
                     selectedIndex = MovePiece(selectedIndex,Direction.Up);
 
-                    if (save == selectedIndex)
+                    if (previousIndex == selectedIndex)
                         return false;
                     else
                     {
@@ -417,10 +417,10 @@ namespace Book_of_Biblets
                     GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.DPadRight) || 
                     GameManager.input.ThumbStickTimedRight(GameManager.player.Index, false))
                 {
-                    int save = selectedIndex;
+                    int previousIndex = selectedIndex;
                     selectedIndex = MovePiece(selectedIndex,Direction.Right);
 
-                    if (save == selectedIndex)
+                    if (previousIndex == selectedIndex)
                         return false;
                     else
                     {
@@ -432,10 +432,10 @@ namespace Book_of_Biblets
                     GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.DPadLeft) || 
                     GameManager.input.ThumbStickTimedLeft(GameManager.player.Index, false))
                 {
-                    int save = selectedIndex;
+                    int previousIndex = selectedIndex;
                     selectedIndex = MovePiece(selectedIndex,Direction.Left);
 
-                    if (save == selectedIndex)
+                    if (previousIndex == selectedIndex)
                         return false;
                     else
                     {

@@ -55,25 +55,25 @@ namespace Book_of_Biblets
             // The floor is a 1280 by 135 pixel box centred at (640, 645), so its top surface sits
             // near y 577.5, just under the lowest bricks at y 560. The unused floor body above is
             // separate from this one.
-            Fixture f = FixtureFactory.AttachRectangle(ConvertUnits.ToSimUnits(1280), ConvertUnits.ToSimUnits(135), 1, Vector2.Zero, BodyFactory.CreateBody(world,
+            Fixture floorFixture = FixtureFactory.AttachRectangle(ConvertUnits.ToSimUnits(1280), ConvertUnits.ToSimUnits(135), 1, Vector2.Zero, BodyFactory.CreateBody(world,
                 ConvertUnits.ToSimUnits(new Vector2(640,645))));
 
             // High friction and almost no bounce keep fallen bricks from sliding or rebounding
             // back into the tower.
-            f.Restitution = .02f;
-            f.Friction = 3f;
-            f.Body.Mass = 1000f;
+            floorFixture.Restitution = .02f;
+            floorFixture.Friction = 3f;
+            floorFixture.Body.Mass = 1000f;
 
 
             Vector2[] verts = { ConvertUnits.ToSimUnits( new Vector2(0, 71)), ConvertUnits.ToSimUnits(new Vector2(126, 71)),
                                   ConvertUnits.ToSimUnits(new Vector2(126, 643)), ConvertUnits.ToSimUnits(new Vector2(0,643))};
-            Fixture leftWall1 = FixtureFactory.AttachPolygon(new Vertices(verts), 1, BodyFactory.CreateBody(world), "Wall");
+            Fixture leftWall = FixtureFactory.AttachPolygon(new Vertices(verts), 1, BodyFactory.CreateBody(world), "Wall");
 
             verts = new Vector2[] {ConvertUnits.ToSimUnits(new Vector2(126, 71)), ConvertUnits.ToSimUnits(new Vector2(235, 71)),
                                   ConvertUnits.ToSimUnits(new Vector2(233, 643)), ConvertUnits.ToSimUnits(new Vector2(126, 643))};
-            // The same wall shape is reused, with its body shifted 1025 pixels right to form the
-            // right-hand wall.
-            Fixture leftWall2 = FixtureFactory.AttachPolygon(new Vertices(verts), 1, BodyFactory.CreateBody(world, ConvertUnits.ToSimUnits(new Vector2(1025, 0))), "Wall");
+            // A second shape (x 126 to 235) on a body shifted 1025 pixels right forms the
+            // right-hand wall, at about x 1151 to 1260.
+            Fixture rightWall = FixtureFactory.AttachPolygon(new Vertices(verts), 1, BodyFactory.CreateBody(world, ConvertUnits.ToSimUnits(new Vector2(1025, 0))), "Wall");
 
             // The screen starts in its transition-on state, so input is ignored until it becomes
             // active.
@@ -349,12 +349,8 @@ namespace Book_of_Biblets
 
         void CheckWin()
         { 
-            bool win = false;
             // The round is won when every brick has been removed from the list.
-            if (bricks.Count == 0) win = true;
-
-
-            if (win)
+            if (bricks.Count == 0)
             {
                 // Fewer moves is better, so the stored best is overwritten only by a strictly
                 // lower count.

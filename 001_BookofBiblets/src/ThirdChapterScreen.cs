@@ -9,7 +9,7 @@ namespace Book_of_Biblets
 
     /// <summary>
     /// Chapter menu with three entries: story (0), trivia (1) and minigame (2). selectedEntry
-    /// indexes both menuEntries and pics, so the three lists must stay the same length and order.
+    /// indexes both menuEntries and pics, so both lists must stay the same length and order.
     /// </summary>
     public class ThirdChapterScreen : XNALibrary.MenuScreen
     {
@@ -86,18 +86,18 @@ namespace Book_of_Biblets
         {
             if (unloadScreen)
             {
-                Screen temp;
+                Screen screenToUnload;
 
                 // A popup such as a pause screen sits over the real screen, so the covered screen
                 // is the one unloaded.
                 if (fromScreen.IsPopup)
-                    temp = fromScreen.Covering;
+                    screenToUnload = fromScreen.Covering;
                 else
-                    temp = fromScreen;
+                    screenToUnload = fromScreen;
 
-                temp.UnloadContent();
+                screenToUnload.UnloadContent();
 
-                GameManager.screens.RemoveScreen(temp.myName);
+                GameManager.screens.RemoveScreen(screenToUnload.myName);
 
                 toScreen = null;
                 fromScreen = null;
@@ -372,8 +372,8 @@ namespace Book_of_Biblets
             // the background.
             spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, null, null, null, null, picZoom.view);
 
-            float totalSize = 0;
-            float thisSize = 0;
+            float prevHalfHeight = 0;
+            float halfHeight = 0;
             float amountBetween = -10;
             float yPosition = 0;
 
@@ -383,12 +383,12 @@ namespace Book_of_Biblets
                 {
                     // Half the height of the previous entry plus a 15 px gap. The first entry uses
                     // 0 and -10, so it starts 10 px higher.
-                    totalSize = GameManager.gameText["Chapters"].Measure(menuEntries[i - 1].EntryText).Y / 2;
+                    prevHalfHeight = GameManager.gameText["Chapters"].Measure(menuEntries[i - 1].EntryText).Y / 2;
                     amountBetween = 15f;
                 }
 
-                thisSize = GameManager.gameText["Chapters"].Measure(menuEntries[i].EntryText).Y / 2;
-                yPosition += totalSize + thisSize + amountBetween;
+                halfHeight = GameManager.gameText["Chapters"].Measure(menuEntries[i].EntryText).Y / 2;
+                yPosition += prevHalfHeight + halfHeight + amountBetween;
 
                 // Every third entry (0, 3, ...) is a chapter-style heading. The others are
                 // sub-entries in the Trivia font.
@@ -407,11 +407,11 @@ namespace Book_of_Biblets
                 {
                     // A sub-entry undoes the full step, then moves down by half its own
                     // half-height and 2 px less, so it sits tighter under the line above.
-                    yPosition -= totalSize + thisSize + amountBetween;
+                    yPosition -= prevHalfHeight + halfHeight + amountBetween;
 
-                    thisSize /= 2;
+                    halfHeight /= 2;
 
-                    yPosition += totalSize + thisSize - 2;
+                    yPosition += prevHalfHeight + halfHeight - 2;
 
                     if (i == selectedEntry)
                     {

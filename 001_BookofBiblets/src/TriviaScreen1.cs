@@ -38,21 +38,21 @@ namespace Book_of_Biblets
             // literal "\n" in the question becomes a line break.
             using (StreamReader text = new StreamReader("Games//The Creation.txt"))
             {
-                string q = text.ReadLine();
-                q = q.Replace("\\n", "\n");
+                string question = text.ReadLine();
+                question = question.Replace("\\n", "\n");
 
                 // A file that ends partway through a block leaves some of these null, and Contains
                 // then throws.
                 string a1 = text.ReadLine(),
                        a2 = text.ReadLine(),
                        a3 = text.ReadLine(),
-                       v = text.ReadLine();
+                       verse = text.ReadLine();
 
                 // Not reset between questions, so a block with no CORRECT marker keeps the
                 // previous answer number; with several markers the last one wins.
                 int correctAnswer = 0;
 
-                while (q != null)
+                while (question != null)
                 {
                     if (a1.Contains("CORRECT"))
                     {
@@ -70,21 +70,21 @@ namespace Book_of_Biblets
                         a3 = a3.Replace("CORRECT", "");
                     }
 
-                    Question temp = new Question(q, a1, a2, a3, v, correctAnswer);
+                    Question temp = new Question(question, a1, a2, a3, verse, correctAnswer);
 
                     // Only the first ten questions are kept, but the whole file is still read.
                     if (trivia.Count < 10)
                         trivia.Add(temp);
 
-                    q = text.ReadLine();
+                    question = text.ReadLine();
 
-                    if (q != null)
+                    if (question != null)
                     {
-                        q = q.Replace("\\n", "\n");
+                        question = question.Replace("\\n", "\n");
                         a1 = text.ReadLine();
                         a2 = text.ReadLine();
                         a3 = text.ReadLine();
-                        v = text.ReadLine();
+                        verse = text.ReadLine();
                     }
                 }
             }

@@ -43,43 +43,43 @@ namespace Book_of_Biblets
         {
             using (System.IO.StreamReader sr = new System.IO.StreamReader(@"Games//Tower.txt"))
             {
-                string q = sr.ReadLine();
-                q = q.Replace("\\n", "\n");
-                string c = sr.ReadLine();
-                string i2 = sr.ReadLine();
-                string i3 = sr.ReadLine();
+                string question = sr.ReadLine();
+                question = question.Replace("\\n", "\n");
+                string answer1 = sr.ReadLine();
+                string answer2 = sr.ReadLine();
+                string answer3 = sr.ReadLine();
                 string verse = sr.ReadLine();
-                // corr carries over between records when a record has no CORRECT marker, and an
-                // empty file throws on the first Replace.
-                int corr = 0;
-                while (q != null)
+                // correctAnswer carries over between records when a record has no CORRECT marker,
+                // and an empty file throws on the first Replace.
+                int correctAnswer = 0;
+                while (question != null)
                 {
-                    if (c.Contains("CORRECT"))
+                    if (answer1.Contains("CORRECT"))
                     {
-                        corr = 1;
-                        c = c.Replace("CORRECT", "");
+                        correctAnswer = 1;
+                        answer1 = answer1.Replace("CORRECT", "");
                     }
-                    if (i2.Contains("CORRECT"))
+                    if (answer2.Contains("CORRECT"))
                     {
-                        corr = 2;
-                        i2 = i2.Replace("CORRECT", "");
+                        correctAnswer = 2;
+                        answer2 = answer2.Replace("CORRECT", "");
                     }
-                    if (i3.Contains("CORRECT"))
+                    if (answer3.Contains("CORRECT"))
                     {
-                        corr = 3;
-                        i3 = i3.Replace("CORRECT", "");
+                        correctAnswer = 3;
+                        answer3 = answer3.Replace("CORRECT", "");
                     }
-                    Question nq = new Question(q, c, i2, i3, verse, corr);
+                    Question nq = new Question(question, answer1, answer2, answer3, verse, correctAnswer);
                     // Only the first ten questions are kept.
                     if (trivia.Count < 10)
                         trivia.Add(nq);
-                    q = sr.ReadLine();
-                    if (q != null)
+                    question = sr.ReadLine();
+                    if (question != null)
                     {
-                        q = q.Replace("\\n", "\n");
-                        c = sr.ReadLine();
-                        i2 = sr.ReadLine();
-                        i3 = sr.ReadLine();
+                        question = question.Replace("\\n", "\n");
+                        answer1 = sr.ReadLine();
+                        answer2 = sr.ReadLine();
+                        answer3 = sr.ReadLine();
                         verse = sr.ReadLine();
                     }
                 }

@@ -33,46 +33,46 @@ namespace Book_of_Biblets
             using (System.IO.StreamReader sr = new System.IO.StreamReader(@"Games//Abram.txt"))
             {
                 // An empty file gives a null line here and throws.
-                string q = sr.ReadLine();
-                q = q.Replace("\\n", "\n");
-                string c = sr.ReadLine();
-                string i2 = sr.ReadLine();
-                string i3 = sr.ReadLine();
+                string question = sr.ReadLine();
+                question = question.Replace("\\n", "\n");
+                string answer1 = sr.ReadLine();
+                string answer2 = sr.ReadLine();
+                string answer3 = sr.ReadLine();
                 string verse = sr.ReadLine();
-                // corr is not reset between records, so a record with no CORRECT marker inherits
-                // the previous answer number.
-                int corr = 0;
-                while (q != null)
+                // correctAnswer is not reset between records, so a record with no CORRECT marker
+                // inherits the previous answer number.
+                int correctAnswer = 0;
+                while (question != null)
                 {
                     // The answer that contains the marker becomes correct and loses the marker
                     // text; if several carry it, the last one wins.
-                    if (c.Contains("CORRECT"))
+                    if (answer1.Contains("CORRECT"))
                     {
-                        corr = 1;
-                        c = c.Replace("CORRECT", "");
+                        correctAnswer = 1;
+                        answer1 = answer1.Replace("CORRECT", "");
                     }
-                    if (i2.Contains("CORRECT"))
+                    if (answer2.Contains("CORRECT"))
                     {
-                        corr = 2;
-                        i2 = i2.Replace("CORRECT", "");
+                        correctAnswer = 2;
+                        answer2 = answer2.Replace("CORRECT", "");
                     }
-                    if (i3.Contains("CORRECT"))
+                    if (answer3.Contains("CORRECT"))
                     {
-                        corr = 3;
-                        i3 = i3.Replace("CORRECT", "");
+                        correctAnswer = 3;
+                        answer3 = answer3.Replace("CORRECT", "");
                     }
-                    Question nq = new Question(q, c, i2, i3, verse, corr);
+                    Question nq = new Question(question, answer1, answer2, answer3, verse, correctAnswer);
                     // Only the first ten records are kept, but the whole file is still read
                     // through.
                     if (trivia.Count < 10 )
                     trivia.Add(nq);
-                    q = sr.ReadLine();
-                    if (q != null)
+                    question = sr.ReadLine();
+                    if (question != null)
                     {
-                        q = q.Replace("\\n", "\n");
-                        c = sr.ReadLine();
-                        i2 = sr.ReadLine();
-                        i3 = sr.ReadLine();
+                        question = question.Replace("\\n", "\n");
+                        answer1 = sr.ReadLine();
+                        answer2 = sr.ReadLine();
+                        answer3 = sr.ReadLine();
                         verse = sr.ReadLine();
                     }
                 }

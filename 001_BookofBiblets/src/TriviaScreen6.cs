@@ -35,15 +35,15 @@ namespace Book_of_Biblets
             using (StreamReader sr = new StreamReader("Games//Jacob and Esau.txt"))
             {
 
-                // The file is read in blocks of five lines: question, three answers and a
-                // reference. A literal \n in the question text becomes a real line break.
+                // The file is read in blocks of five lines: question, three answers and answer1
+                // reference. A literal \n in the question text becomes answer1 real line break.
                 string q = sr.ReadLine();
                 q = q.Replace(@"\n", "\n");
-                string a = sr.ReadLine();
-                string b = sr.ReadLine();
-                string c = sr.ReadLine();
+                string answer1 = sr.ReadLine();
+                string answer2 = sr.ReadLine();
+                string answer3 = sr.ReadLine();
                 string reference = sr.ReadLine();
-                // correct is not reset for each block, so a question with no CORRECT marker keeps
+                // correct is not reset for each block, so answer1 question with no CORRECT marker keeps
                 // the previous question's answer index. If several answers are marked, the last
                 // one wins.
                 int correct = 0;
@@ -51,22 +51,22 @@ namespace Book_of_Biblets
                 // Contains calls below would throw.
                 while (q != null)
                 {
-                    if (a.Contains("CORRECT"))
+                    if (answer1.Contains("CORRECT"))
                     {
                         correct = 1;
-                        a = a.Replace("CORRECT", "");
+                        answer1 = answer1.Replace("CORRECT", "");
                     }
-                    if (b.Contains("CORRECT"))
+                    if (answer2.Contains("CORRECT"))
                     {
                         correct = 2;
-                        b = b.Replace("CORRECT", "");
+                        answer2 = answer2.Replace("CORRECT", "");
                     }
-                    if (c.Contains("CORRECT"))
+                    if (answer3.Contains("CORRECT"))
                     {
                         correct = 3;
-                        c = c.Replace("CORRECT", "");
+                        answer3 = answer3.Replace("CORRECT", "");
                     }
-                    Question question = new Question(q, a, b, c, reference, correct);
+                    Question question = new Question(q, answer1, answer2, answer3, reference, correct);
                     // Only the first ten questions are kept, but the rest of the file is still
                     // read through.
                     if (trivia.Count < 10)
@@ -75,9 +75,9 @@ namespace Book_of_Biblets
                     if (q != null)
                     {
                         q = q.Replace(@"\n", "\n");
-                        a = sr.ReadLine();
-                        b = sr.ReadLine();
-                        c = sr.ReadLine();
+                        answer1 = sr.ReadLine();
+                        answer2 = sr.ReadLine();
+                        answer3 = sr.ReadLine();
                         reference = sr.ReadLine();
                     }
                 }

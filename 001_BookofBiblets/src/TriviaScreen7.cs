@@ -316,7 +316,7 @@ namespace Book_of_Biblets
 			background.Draw(spriteBatch, new Vector2(640, 360), Color.White);
 
 			// Draw question...
-			GameManager.gameText["Trivia"].Draw(trivia[currQuestion].question.ToString(), new Vector2(640, 200), Color.White * alpha, 0,
+			GameManager.gameText["Trivia"].Draw(trivia[currQuestion].question, new Vector2(640, 200), Color.White * alpha, 0,
 																	Text.Justification.Center);
 
 			// If an answer has been selected, draw the correct or wrong scenarios...
@@ -438,7 +438,7 @@ namespace Book_of_Biblets
 			// Pass one draws the scroll with colour writes off, so it only marks the stencil
 			// buffer; pass two draws the flash with the stencil test, so the light sweep shows
 			// only where the scroll is. Reordering the passes leaves the flash unmasked.
-			DepthStencilState stickleftmanColor = new DepthStencilState()
+			DepthStencilState stencilTest = new DepthStencilState()
 			{
 				StencilEnable = true,
 				StencilFunction = CompareFunction.Equal,
@@ -446,7 +446,7 @@ namespace Book_of_Biblets
 				DepthBufferEnable = true,
 			};
 
-			DepthStencilState stickleftman = new DepthStencilState()
+			DepthStencilState stencilMark = new DepthStencilState()
 			{
 				StencilEnable = true,
 				StencilFunction = CompareFunction.Always,
@@ -455,17 +455,17 @@ namespace Book_of_Biblets
 				DepthBufferEnable = true,
 			};
 
-			BlendState dont = new BlendState();
-			dont.ColorWriteChannels = ColorWriteChannels.None;
+			BlendState noColorWrite = new BlendState();
+			noColorWrite.ColorWriteChannels = ColorWriteChannels.None;
 
 			// The stencil pass must run before the flash pass within the same frame; Immediate
 			// mode sends each draw as it is made, so the stencil marks exist before the flash is
 			// tested against them.
-			spriteBatch.Begin(SpriteSortMode.Immediate, dont, null, stickleftman, null);
+			spriteBatch.Begin(SpriteSortMode.Immediate, noColorWrite, null, stencilMark, null);
 			background.Draw(spriteBatch, new Vector2(640, 360), Color.White);
 			spriteBatch.End();
 
-			spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, null, stickleftmanColor, null);
+			spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, null, stencilTest, null);
 			flash.Draw(spriteBatch);
 			spriteBatch.End();
 		}
