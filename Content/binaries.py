@@ -6,7 +6,7 @@ Run by the build (BookOfBiblets.csproj) before compiling; writes into Content/Ge
   Audio/BookOfBiblets.xgs, Audio/Wave Bank.xwb, Audio/Sound Bank.xsb  XACT project: every cue the
       game plays is a half-second silent PCM wave (songs in category "Music", the rest in "Default")
   book close.xnb, Page Turn Left.xnb, Page Turn Right.xnb  Models with one bone, no mesh, and an
-      XNALibrary.ModelAnimation Tag (read by 002_XNALibrary/src/ModelAnimationReader.cs)
+      XNALibrary.ModelAnimation Tag (read by XNALibrary/ModelAnimationReader.cs)
   AllPurposeEffect.xnb  an OpenGL MGFX effect: one technique, one pass, trivial GLSL shaders
   CompanyIntro.xnb  a blank video stand-in (read by stubs/Video.cs)
 Formats follow MonoGame 3.8.3's readers (AudioEngine, WaveBank, SoundBank, ModelReader, Effect,
